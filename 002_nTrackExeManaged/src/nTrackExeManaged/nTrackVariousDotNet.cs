@@ -1,0 +1,191 @@
+using System;
+using System.Collections;
+using nTrackDotNet;
+
+namespace nTrackExeManaged
+{
+	class TimePos : ITimePos, IDisposable
+	{
+		unsafe TimeUnit *timeUnit;
+		ITimeMode currentTimeMode;
+
+		/// <summary>
+		/// Parsing is delegated to the current mode; a null timeMode throws NullReferenceException.
+		/// </summary>
+		public virtual void SetFromString(string s)
+		{
+			currentTimeMode.SetFromString(this, s);
+		}
+
+		public virtual System.Collections.ArrayList GetTimeModes()
+		{
+			return nTrackExeManaged.TimeMode.GetModes();
+		}
+
+		public virtual ITimeMode timeMode
+		{
+			get { return this.currentTimeMode; }
+			set { this.currentTimeMode = value; }
+		}
+
+		public unsafe TimeUnit *GetTimeUnit()
+		{
+			return timeUnit;
+		}
+
+		public unsafe void SetTimeUnit(TimeUnit *s)
+		{
+			this.timeUnit = s;
+		}
+
+		private unsafe void Destroy()
+		{
+			nTrackNative.time_unit_dispose(timeUnit);
+		}
+
+		/// <summary>
+		/// Frees the native time unit; the pointer is not cleared, so a second Dispose frees it
+		/// again.
+		/// </summary>
+		protected virtual unsafe void Dispose(Boolean a)
+		{
+			if (a)
+			{
+				nTrackNative.time_unit_dispose(timeUnit);
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	};
+
+	partial class TimeMode : ITimeMode
+	{
+		/// <summary>
+		/// Shared list returned by every GetModes call; it stays null until filled elsewhere.
+		/// </summary>
+		public static System.Collections.ArrayList theArray;
+
+		String theName;
+        private CSamplesTime.csamples_out_type outType;
+
+		public TimeMode(String s, CSamplesTime.csamples_out_type o)
+		{
+            this.theName = s;
+            this.outType = o;
+		}
+
+		public virtual String name
+		{
+			get
+			{
+                return this.theName;
+			}
+		}
+
+		/// <summary>
+		/// Base modes show their name; custom mode overrides this with a frame-rate label.
+		/// </summary>
+		public virtual String text
+		{
+			get
+			{
+                return this.theName;
+			}
+		}
+
+		public override String ToString()
+		{
+            return this.theName;
+		}
+
+		public static System.Collections.ArrayList GetModes()
+		{
+			return TimeMode.theArray;
+		}
+
+		public virtual int customFps
+		{
+			get { return 0; }
+			set
+			{
+			}
+		}
+
+        public CSamplesTime.csamples_out_type GetOutType()
+        {
+            return this.outType;
+        }
+	};
+
+	class TimeModeCustom : TimeMode
+	{
+		/// <summary>
+		/// Static, so the custom rate is shared by every TimeModeCustom instance, with a default of
+		/// 1000.
+		/// </summary>
+		private static int theCustomFps = 1000;
+
+		private static bool everSet = false;
+
+		public TimeModeCustom(String str, CSamplesTime.csamples_out_type o) : base(str, o)
+		{
+		}
+
+		public override int customFps
+		{
+            get
+            {
+				return theCustomFps;
+            }
+            set
+            {
+				theCustomFps = value;
+				everSet = true;
+            }
+		}
+
+		/// <summary>
+		/// Shows the mode name until a rate has been assigned once, then e.g. 25 gives "25 Fps".
+		/// </summary>
+		public override String text
+		{         
+            get
+            {
+                if (!everSet)
+                    return this.name;
+
+                return Convert.ToString(theCustomFps) + " Fps";
+            }
+		}
+	};
+
+	class TimeModeMBT : TimeMode
+	{
+		public TimeModeMBT(String str, CSamplesTime.csamples_out_type o)
+			: base(str, o)
+		{
+		}
+
+		public override unsafe void SetFromString(ITimePos pos, String str)
+		{
+			nTrackExeManaged.TimePos nTPos = (nTrackExeManaged.TimePos)pos;
+			// The old unit is freed before parsing; when parsing fails the position keeps a
+			// pointer to freed memory.
+			nTrackNative.time_unit_dispose(nTPos.GetTimeUnit());
+			MBT *mbt = nTrackNative.MBTFromString(str);
+
+			if (mbt != null)
+			{
+				TimeUnit *newTimeUnit = nTrackNative.time_unit_init_from_mbt(mbt);
+				nTPos.SetTimeUnit(newTimeUnit);
+
+				// The parsed MBT is temporary and is released once it has been converted.
+				nTrackNative.MBT_dispose(mbt);
+			}
+		}
+	}
+}
