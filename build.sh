@@ -3,7 +3,7 @@
 # "./build.sh test" then runs every test project under Mono in Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")"
-projects=(tests/ntTest.Tests examples/ntTestExample)
+projects=(tests/ntTest.Tests tests/nTrackExeManaged.Tests examples/ntTestExample examples/nTrackHost)
 native=stubs/nTrackNative/nTrackNative.c
 if [ -f "$native" ]; then
   mkdir -p build
@@ -19,5 +19,5 @@ if [ -f build/libnTrackNative.so ]; then
 fi
 if [ "${1:-}" = test ]; then
   runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472" -name xunit.console.exe)
-  xvfb-run -a mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -noshadow
+  xvfb-run -a mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -noshadow -noappdomain
 fi

@@ -5,9 +5,15 @@ internal unsafe class GCChannel : nTrackDotNet.IChannel, IDisposable
     StripeID *channelID;
     nTrack.InTrackSong *songParent;
 
+    public GCChannel(StripeID *channelID, nTrack.InTrackSong *songParent)
+    {
+        this.channelID = channelID;
+        this.songParent = songParent;
+    }
+
     private void Destroy()
     {
-        nTrackNative.channel_id_dispose(channelID);
+        Module1.delete(channelID);
     }
 
     public void AssertChannelExists()
@@ -22,7 +28,7 @@ internal unsafe class GCChannel : nTrackDotNet.IChannel, IDisposable
     {
         if (a)
         {
-            nTrackNative.channel_id_dispose(channelID);
+            Module1.delete(channelID);
         }
     }
 

@@ -6,13 +6,20 @@ class GCMIDITrackItem : nTrackDotNet.ITrackItem
     StripeMode stripeMode;
     Int32 stripeOrder;
 
+    public unsafe GCMIDITrackItem(nTrack.InTrackSong* parentSong, StripeMode stripeMode, Int32 stripeOrder)
+    {
+        this.parentSong = parentSong;
+        this.stripeMode = stripeMode;
+        this.stripeOrder = stripeOrder;
+    }
+
     /// <summary>
     /// Fills the caller's StripeID in place from this item's mode and order and returns the same
     /// pointer for chaining.
     /// </summary>
     public unsafe StripeID *GetChannelId(StripeID *a)
     {
-        nTrackNative.channel_id_assign(a, stripeMode, stripeOrder);
+        Module1.ConstructStripeId(a, stripeMode, stripeOrder);
         return a;
     }
 

@@ -2,6 +2,31 @@ internal unsafe partial class GCSurroundSpeaker : nTrackDotNet.ISurroundSpeaker
 {
     SurroundSpeaker *wrapped;
 
+    public virtual string Name
+    {
+        get
+        {
+            NativeBlock28 name;
+            Module1.SpeakerName(wrapped, &name);
+            try
+            {
+                return new string(Module1.StringCStr(&name));
+            }
+            finally
+            {
+                Module1.DestroyString(&name);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The LFE speaker is the one without a position.
+    /// </summary>
+    public virtual bool IsLFE
+    {
+        get { return !Module1.SpeakerHasPosition(wrapped); }
+    }
+
     public override string ToString()
     {
         return this.Name;

@@ -9,6 +9,35 @@ internal unsafe partial class GCSurroundType : nTrackDotNet.ISurroundType
     private List<nTrackDotNet.ISurroundSpeaker> speakersList;
     
 
+    /// <summary>
+    /// Wraps the native type, with a GCSurroundSpeaker for each of its speakers.
+    /// </summary>
+    public GCSurroundType(SurroundType* surroundType)
+    {
+        this.surroundType = surroundType;
+        this.speakersList = new List<nTrackDotNet.ISurroundSpeaker>();
+        int count = Module1.SurroundTypeSpeakerCount(surroundType);
+        for (int i = 0; i < count; i++)
+            speakersList.Add(new GCSurroundSpeaker(Module1.SurroundTypeSpeakerAt(surroundType, i)));
+    }
+
+    public virtual string Name
+    {
+        get
+        {
+            NativeBlock28 name;
+            Module1.SurroundTypeName(surroundType, &name);
+            try
+            {
+                return new string(Module1.StringCStr(&name));
+            }
+            finally
+            {
+                Module1.DestroyString(&name);
+            }
+        }
+    }
+
     public override string ToString()
     {
         return this.Name;

@@ -40,10 +40,10 @@ internal partial class Module1
     internal static uint __exit_list_size_app_domain;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+    internal static unsafe void** __onexitbegin_app_domain;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* __onexitend_app_domain;
+    internal static unsafe void** __onexitend_app_domain;
 
     [FixedAddressValueType]
     internal static unsafe void* handleSlot;
@@ -55,7 +55,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _getFiberPtrId();
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _amsg_exit(int _0);
@@ -64,117 +64,118 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern void __security_init_cookie();
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowModuleLoadException(string _0, Exception _1);
+    public static void ThrowModuleLoadException(string _0, Exception _1)
+    {
+        throw new ModuleLoadException(_0, _1);
+    }
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowModuleLoadException(string _0);
+    public static void ThrowModuleLoadException(string _0)
+    {
+        throw new ModuleLoadException(_0);
+    }
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void RaiseLoadError();
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowNestedModuleLoadException(Exception _0, Exception _1);
+    public static void ThrowNestedModuleLoadException(Exception _0, Exception _1)
+    {
+        throw new ModuleLoadException(ModuleLoadException.Nested, _0, _1);
+    }
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void RegisterModuleUninitializer(EventHandler _0);
+    public static void RegisterModuleUninitializer(EventHandler _0)
+    {
+        AppDomain.CurrentDomain.DomainUnload += _0;
+        AppDomain.CurrentDomain.ProcessExit += _0;
+    }
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _cexit();
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* ConstructString(NativeBlock28* _0, NativeBlock28* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyString(NativeBlock28* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* StringCStr(NativeBlock28* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* @new(uint _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void delete(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void FreeMemory(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* _0, std.exception* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyException(std.exception* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void terminate();
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _encode_pointer(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _decode_pointer(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _encoded_null();
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* ConstructString(NativeBlock28* _0, sbyte* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* ExceptionWhat(std.exception* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint StringFind(NativeBlock28* _0, sbyte _1, uint _2);
@@ -244,21 +245,22 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe StripeID* ConstructStripeId(StripeID* _0);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructStripeIdModeOrder")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe StripeID* ConstructStripeId(StripeID* _0, StripeMode _1, int _2);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int SetWindowPos(HWND__* _0, HWND__* _1, int _2, int _3, int _4, int _5, uint _6);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int GetClientRect(HWND__* _0, tagRECT* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* CombineStrings(NativeBlock28* _0, NativeBlock28* _1);
@@ -297,7 +299,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* DeleteObserver(Observer* _0, uint _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _purecall();
@@ -314,61 +316,62 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyControlUpdater(syleNex.ObserverEvents.ControlUpdater* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int DestroyWindow(HWND__* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int ShowWindow(HWND__* _0, int _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* ConstructSubString(NativeBlock28* _0, NativeBlock28* _1, uint _2, uint _3);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* _0, sbyte** _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void __CxxUnregisterExceptionObject(void* _0, int _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int __CxxQueryExceptionSize();
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxDetectRethrow(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxRegisterExceptionObject(void* _0, void* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxExceptionFilter(void* _0, void* _1, int _2, void* _3);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void _CxxThrowException(void* _0, _s__ThrowInfo* _1);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructTimeUnitCopy")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TimeUnit* ConstructTimeUnit(TimeUnit* _0, TimeUnit* _1);
@@ -381,10 +384,12 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void EnterWriteLock(syleNex.Sync.ReadWriteLockWordTearing* _0, int _1);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void ExitReadLock(syleNex.Sync.ReadWriteLockWordTearing* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void ExitWriteLock(syleNex.Sync.ReadWriteLockWordTearing* _0);
@@ -417,12 +422,12 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe syleNex.InTrackChannel* SharedChannelGet(boost.cd* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint WaitForSingleObject(void* _0, uint _1);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetCurrentThreadId();
@@ -439,27 +444,27 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe StripeMode StripeModeOf(StripeID* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint timeGetTime();
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int InterlockedExchange(int* _0, int _1);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int PulseEvent(void* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int TlsSetValue(uint _0, void* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* TlsGetValue(uint _0);
@@ -468,6 +473,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TimeUnit* TimeUnitAdd(TimeUnit* _0, long _1);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructTimeUnitSamples")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TimeUnit* ConstructTimeUnit(TimeUnit* _0, long _1);
@@ -480,6 +486,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TimeUnit* TimeUnitMinus(TimeUnit* _0, TimeUnit* _1, TimeUnit* _2);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe long TimeUnitSamples(TimeUnit* _0);
@@ -626,6 +633,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe MBT* ConstructMbt(MBT* _0);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructMbtValues")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe MBT* ConstructMbt(MBT* _0, int _1, int _2, int _3);
@@ -634,6 +642,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.bu* TempoListEnd(std.bt* _0, std.bu* _1);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TempoChange* TempoIteratorValue(std.bu* _0);
@@ -646,6 +655,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock16* ConstructBlock16(NativeBlock16* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void SetSamplesTimeFormat(CSamplesTime* _0, CSamplesTime.csamples_out_type _1, int _2);
@@ -654,16 +664,17 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe CSamplesTime.csamples_out_type GetSamplesTimeFormat(CSamplesTime* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe long ParseSamplesTime(CSamplesTime* _0, sbyte* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* ConstructString(NativeBlock28* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* AssignString(NativeBlock28* _0, NativeBlock28* _1);
@@ -672,11 +683,12 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void Block16PushBack(NativeBlock16* _0, NativeBlock28* _1);
 
-    [DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void SwapStrings(NativeBlock28* _0, NativeBlock28* _1);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* SpeakerName(SurroundSpeaker* _0, NativeBlock28* _1);
@@ -685,6 +697,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* SpeakerShortName(SurroundSpeaker* _0, NativeBlock28* _1);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -716,6 +729,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroySpeakerList(std.cq* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe NativeBlock28* SurroundTypeName(SurroundType* _0, NativeBlock28* _1);
@@ -769,12 +783,13 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* DeleteSpeakerItem(ct* _0, uint _1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern unsafe bool StringsEqual(NativeBlock28* _0, NativeBlock28* _1);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructTimeUnitMbt")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe TimeUnit* ConstructTimeUnit(TimeUnit* _0, MBT* _1);
@@ -783,11 +798,12 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe CSamplesTime* ConstructSamplesTime(CSamplesTime* _0, long _1);
 
+    [DllImport("nTrackNative", EntryPoint = "ConstructSamplesTimeDefault")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe CSamplesTime* ConstructSamplesTime(CSamplesTime* _0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, PreserveSig = true, SetLastError = true)]
+    [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1185,7 +1201,7 @@ internal partial class Module1
         if (AcquireLockRef() == condition)
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
-            fa = (delegate*<void>*)_encode_pointer(memory.ToPointer());
+            fa = (void**)_encode_pointer(memory.ToPointer());
             fb = fa;
             ez = 32u;
             result = 1;
@@ -1204,7 +1220,7 @@ internal partial class Module1
         if (AcquireLockRef() == condition)
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
-            __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(memory.ToPointer());
+            __onexitbegin_app_domain = (void**)_encode_pointer(memory.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32u;
         }

@@ -10,32 +10,32 @@ unsafe class GCTimeUnit : nTrackDotNet.ITimeUnit, IDisposable
 	/// </summary>
 	public unsafe GCTimeUnit(TimeUnit *tt)
 	{
-		this.t = nTrackNative.time_unit_init_new();
-		this.t = nTrackNative.time_unit_init_copy_assign(t, tt);
+		this.t = (TimeUnit*)Module1.@new((uint)sizeof(TimeUnit));
+		this.t = Module1.ConstructTimeUnit(t, tt);
 	}
 
 	public unsafe GCTimeUnit()
 	{
-		this.t = nTrackNative.time_unit_init_new();
+		this.t = (TimeUnit*)Module1.@new((uint)sizeof(TimeUnit));
 		// Default time is 0.
-		this.t = nTrackNative.time_unit_init(this.t, 0);
+		this.t = Module1.ConstructTimeUnit(this.t, 0);
 	}
 
 	public virtual long Time
 	{
 		get
 		{
-            return nTrackNative.time_unit_get_time(t);
+            return Module1.TimeUnitSamples(t);
 		}
 		set
 		{
-            nTrackNative.time_unit_set_time(t, value);
+            Module1.ConstructTimeUnit(t, value);
 		}
 	}
 
 	private unsafe void Destroy()
 	{
-		nTrackNative.time_unit_dispose(t);
+		Module1.delete(t);
 	}
 
 	/// <summary>
@@ -62,7 +62,7 @@ unsafe class GCTimeUnit : nTrackDotNet.ITimeUnit, IDisposable
 	{
 		if (a)
 		{
-			nTrackNative.time_unit_dispose(t);
+			Module1.delete(t);
 		}
 	}
 
@@ -82,9 +82,17 @@ class GCTrackItem : nTrackDotNet.ITrackItem
     StripeMode stripeMode;
     Int32 stripeOrder;
 
+    public unsafe GCTrackItem(nTrack.InTrackSong *parentSong, int partId, StripeMode stripeMode, Int32 stripeOrder)
+    {
+        this.parentSong = parentSong;
+        this.partId = partId;
+        this.stripeMode = stripeMode;
+        this.stripeOrder = stripeOrder;
+    }
+
     public unsafe StripeID *GetChannelId(StripeID *a)
     {
-        nTrackNative.channel_id_assign(a, stripeMode, stripeOrder);
+        Module1.ConstructStripeId(a, stripeMode, stripeOrder);
         return a;
     }
 };

@@ -30,5 +30,6 @@ public unsafe class nTrackManagedContext : ntrack
         editing = new nTrackEditing(nativeContext);
         factory = new nTrackFactory(nativeContext);
         Environment = new nTrackEnvironment(nativeContext);
+        nTrackExeManaged.TimeMode.FillModes();
     }
 };

@@ -6,18 +6,26 @@ using System;
 /// </summary>
 internal unsafe class ReadSongLock : nTrackDotNet.ISongLock
 {
-    nTrack.Sync.ReadWriteLockWordTearing *underLying;
+    syleNex.Sync.ReadWriteLockWordTearing *underLying;
+
+    /// <summary>
+    /// Takes over the read lock the host holds.
+    /// </summary>
+    public ReadSongLock(syleNex.Sync.ReadWriteLockWordTearing *underLying)
+    {
+        this.underLying = underLying;
+    }
 
     private void Release()
     {
-        nTrackNative.read_write_lock_word_tearing_destroy(underLying);
+        Module1.ExitReadLock(underLying);
     }
 
     protected virtual void Dispose(Boolean a)
     {
         if (a)
         {
-            nTrackNative.read_write_lock_word_tearing_destroy(underLying);
+            Module1.ExitReadLock(underLying);
         }
     }
 
@@ -34,18 +42,26 @@ internal unsafe class ReadSongLock : nTrackDotNet.ISongLock
 /// </summary>
 internal unsafe class WriteSongLock : nTrackDotNet.ISongLock
 {
-    nTrack.Sync.ReadWriteLockWordTearing *underLying;
+    syleNex.Sync.ReadWriteLockWordTearing *underLying;
+
+    /// <summary>
+    /// Takes over the write lock the host holds.
+    /// </summary>
+    public WriteSongLock(syleNex.Sync.ReadWriteLockWordTearing *underLying)
+    {
+        this.underLying = underLying;
+    }
 
     private void Release()
     {
-        nTrackNative.read_write_lock_word_tearing_destroy_write(underLying);
+        Module1.ExitWriteLock(underLying);
     }
 
     protected virtual void Dispose(Boolean a)
     {
         if (a)
         {
-            nTrackNative.read_write_lock_word_tearing_destroy_write(underLying);
+            Module1.ExitWriteLock(underLying);
         }
     }
 

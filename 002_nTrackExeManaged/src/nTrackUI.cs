@@ -18,6 +18,14 @@ internal unsafe partial class nTrackLoading : InTrackLoading
     {
         this.LoadSong(song, false);
     }
+
+    /// <summary>
+    /// Hands the request to the host with the native context.
+    /// </summary>
+    public virtual void LoadSong(String song, bool flag)
+    {
+        Module1.LoadSong(nativeContext, song, flag);
+    }
 };
 
 internal unsafe partial class nTrackEditing : InTrackEditing
@@ -33,6 +41,11 @@ internal unsafe partial class nTrackEditing : InTrackEditing
     {
         // An empty span is passed by default.
         this.Paste(new GCTimeUnitSpan());
+    }
+
+    public virtual unsafe void Paste(ITimeUnitSpan span)
+    {
+        Module1.Paste(nativeContext, ((GCTimeUnitSpan)span).GetTimeUnitSpan());
     }
 };
 

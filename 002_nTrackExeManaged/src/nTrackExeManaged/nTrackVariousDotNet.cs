@@ -40,7 +40,7 @@ namespace nTrackExeManaged
 
 		private unsafe void Destroy()
 		{
-			nTrackNative.time_unit_dispose(timeUnit);
+			Module1.delete(timeUnit);
 		}
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace nTrackExeManaged
 		{
 			if (a)
 			{
-				nTrackNative.time_unit_dispose(timeUnit);
+				Module1.delete(timeUnit);
 			}
 		}
 
@@ -65,7 +65,7 @@ namespace nTrackExeManaged
 	partial class TimeMode : ITimeMode
 	{
 		/// <summary>
-		/// Shared list returned by every GetModes call; it stays null until filled elsewhere.
+		/// Shared list returned by every GetModes call; it stays null until the context starts and fills it.
 		/// </summary>
 		public static System.Collections.ArrayList theArray;
 
@@ -114,6 +114,42 @@ namespace nTrackExeManaged
 			{
 			}
 		}
+
+        /// <summary>
+        /// Parses the text in this mode's out type and gives the position a new time unit of
+        /// those samples, freeing the old one.
+        /// </summary>
+        public virtual unsafe void SetFromString(ITimePos pos, String str)
+        {
+            nTrackExeManaged.TimePos nTPos = (nTrackExeManaged.TimePos)pos;
+            CSamplesTime samplesTime;
+            Module1.ConstructSamplesTime(&samplesTime);
+            long samples;
+            IntPtr text = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(str);
+            try
+            {
+                Module1.SetSamplesTimeFormat(&samplesTime, this.outType, this.customFps);
+                samples = Module1.ParseSamplesTime(&samplesTime, (sbyte*)text);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(text);
+                Module1.DestroySamplesTime(&samplesTime);
+            }
+            Module1.delete(nTPos.GetTimeUnit());
+            nTPos.SetTimeUnit(Module1.ConstructTimeUnit((TimeUnit*)Module1.@new((uint)sizeof(TimeUnit)), samples));
+        }
+
+        /// <summary>
+        /// Fills the shared list with one mode of each class: samples, MBT and frames.
+        /// </summary>
+        public static void FillModes()
+        {
+            theArray = new ArrayList();
+            theArray.Add(new TimeMode("Samples", CSamplesTime.csamples_out_type.samples));
+            theArray.Add(new TimeModeMBT("MBT", CSamplesTime.csamples_out_type.mbt));
+            theArray.Add(new TimeModeCustom("Frames", CSamplesTime.csamples_out_type.frames));
+        }
 
         public CSamplesTime.csamples_out_type GetOutType()
         {
@@ -173,18 +209,18 @@ namespace nTrackExeManaged
 		public override unsafe void SetFromString(ITimePos pos, String str)
 		{
 			nTrackExeManaged.TimePos nTPos = (nTrackExeManaged.TimePos)pos;
-			// The old unit is freed before parsing; when parsing fails the position keeps a
-			// pointer to freed memory.
-			nTrackNative.time_unit_dispose(nTPos.GetTimeUnit());
-			MBT *mbt = nTrackNative.MBTFromString(str);
+			// The old unit is freed only when a parsed one replaces it; text that gives no MBT
+			// leaves the position as it was.
+			MBT *mbt = Module1.MBTFromString(str);
 
 			if (mbt != null)
 			{
-				TimeUnit *newTimeUnit = nTrackNative.time_unit_init_from_mbt(mbt);
+				Module1.delete(nTPos.GetTimeUnit());
+				TimeUnit *newTimeUnit = Module1.ConstructTimeUnit((TimeUnit*)Module1.@new((uint)sizeof(TimeUnit)), mbt);
 				nTPos.SetTimeUnit(newTimeUnit);
 
 				// The parsed MBT is temporary and is released once it has been converted.
-				nTrackNative.MBT_dispose(mbt);
+				Module1.delete(mbt);
 			}
 		}
 	}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// The host's part, played through the native stand-in's StandIn calls.
+static unsafe class StandIn
+{
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateContext")]
+    public static extern nTrack.nTrackNativeContext* CreateContext();
+
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateSong")]
+    public static extern nTrack.InTrackSong* CreateSong();
+
+    [DllImport("nTrackNative", EntryPoint = "StandInLastLoad")]
+    static extern IntPtr LastLoad(nTrack.nTrackNativeContext* context, out int flag, out int loads);
+
+    public static string LastLoad(nTrack.nTrackNativeContext* context, out int flag)
+    {
+        return Marshal.PtrToStringAnsi(LastLoad(context, out flag, out int loads));
+    }
+
+    [DllImport("nTrackNative", EntryPoint = "StandInLastPaste")]
+    public static extern int LastPaste(nTrack.nTrackNativeContext* context, TimeUnitSpan* span);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInSongTrackFile")]
+    static extern IntPtr TrackFilePointer(nTrack.InTrackSong* song, int track);
+
+    public static string TrackFile(nTrack.InTrackSong* song, int track)
+    {
+        return Marshal.PtrToStringAnsi(TrackFilePointer(song, track));
+    }
+
+    [DllImport("nTrackNative", EntryPoint = "StandInSongTrackPosition")]
+    public static extern long TrackPosition(nTrack.InTrackSong* song, int track);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateLock")]
+    public static extern syleNex.Sync.ReadWriteLockWordTearing* CreateLock();
+
+    [DllImport("nTrackNative")]
+    public static extern void EnterReadLock(syleNex.Sync.ReadWriteLockWordTearing* lockWord, int timeout);
+
+    [DllImport("nTrackNative")]
+    public static extern void EnterWriteLock(syleNex.Sync.ReadWriteLockWordTearing* lockWord, int timeout);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateSurroundType")]
+    public static extern SurroundType* CreateSurroundType(string name);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInAddSpeaker")]
+    public static extern void AddSpeaker(SurroundType* type, string name, int hasPosition);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInAddTempoChange")]
+    public static extern int AddTempoChange(int kind, int tempo, int numerator, int denominator);
+}
