@@ -3,7 +3,7 @@
 # "./build.sh test" then runs every test project under Mono in Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")"
-projects=(tests/ntTest.Tests tests/nTrackExeManaged.Tests examples/ntTestExample examples/nTrackHost)
+projects=(tests/ntTest.Tests tests/nTrackExeManaged.Tests tests/std.Tests examples/ntTestExample examples/nTrackHost examples/SurroundEditorHost)
 native=stubs/nTrackNative/nTrackNative.c
 if [ -f "$native" ]; then
   mkdir -p build

@@ -7,6 +7,22 @@ partial class GCSurroundSpeaker : syleNexDotNet.ISurroundSpeaker
     /// </summary>
     unsafe SurroundSpeaker *wrapped;
 
+    unsafe virtual public String Name
+    {
+        get
+        {
+            std.NativeBuffer name;
+            Module1.SpeakerName(wrapped, &name);
+            try { return new String(Module1.StringCStr(&name)); }
+            finally { std.NativeBuffer.Destroy(&name); }
+        }
+    }
+
+    /// <summary>
+    /// The LFE speaker is the one without a position.
+    /// </summary>
+    unsafe virtual public bool IsLFE { get { return !Module1.SpeakerHasPosition(wrapped); } }
+
     public override String ToString() { return Name; }
 
     unsafe public GCSurroundSpeaker(SurroundSpeaker *wrapped)

@@ -8,6 +8,29 @@ partial class GCSurroundType : syleNexDotNet.ISurroundType
 
     List<syleNexDotNet.ISurroundSpeaker>  speakersList;
 
+    /// <summary>
+    /// Wraps the native type, with a GCSurroundSpeaker for each of its speakers.
+    /// </summary>
+    unsafe public GCSurroundType(SurroundType *surroundType)
+    {
+        this.surroundType = surroundType;
+        speakersList = new List<syleNexDotNet.ISurroundSpeaker>();
+        int count = Module1.SurroundTypeSpeakerCount(surroundType);
+        for (int i = 0; i < count; ++i)
+            speakersList.Add(new GCSurroundSpeaker(Module1.SurroundTypeSpeakerAt(surroundType, i)));
+    }
+
+    unsafe virtual public String Name
+    {
+        get
+        {
+            std.NativeBuffer name;
+            Module1.SurroundTypeName(surroundType, &name);
+            try { return new String(Module1.StringCStr(&name)); }
+            finally { std.NativeBuffer.Destroy(&name); }
+        }
+    }
+
     public override String ToString() { return Name;  }
 
     virtual public List<syleNexDotNet.ISurroundSpeaker> Speakers { get { return speakersList; } }   

@@ -6,6 +6,21 @@ class ManagedSurroundEditor : ManagedEditor, syleNexDotNet.ISurroundParameters
 
     unsafe protected SurroundManagedWrapper *parent;
 
+    /// <summary>
+    /// The editor of the effect, built by the native half's wrapper; the current surround type is
+    /// the effect's.
+    /// </summary>
+    unsafe public ManagedSurroundEditor(SurroundPanner* efx, SurroundManagedWrapper* parent) : base((AudioEffectX*)efx)
+    {
+        this.parent = parent;
+        isurroundType = new GCSurroundType(Module1.SurroundPannerSurroundType(efx));
+    }
+
+    protected override void CreateGui()
+    {
+        gui = new SurroundEditorControl(this);
+    }
+
     unsafe protected SurroundPanner* GetEfx()
     {
         return (SurroundPanner*)this.efx;

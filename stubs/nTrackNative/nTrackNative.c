@@ -1,7 +1,7 @@
 /*
  * Stand-in for everything native that the managed assemblies call: the program's native core
  * (time units, MBT, stripe ids, the tempo list, samples-time text, songs, loading, editing, locks,
- * surround types and speakers, std::string), the C runtime (new, delete, pointer encoding, _cexit)
+ * surround types and speakers, std::string), the plug-in's surround panner effect, the C runtime (new, delete, pointer encoding, _cexit)
  * and Win32 windows on X11. The real native side is not available here. The StandIn... functions
  * let the examples and tests play the host. Conventions: 44100 Hz, 120 BPM, 4/4, ticks per
  * quarter from the host setting (960 unless changed).
@@ -10,6 +10,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <X11/Xlib.h>
 
 #define SAMPLE_RATE 44100
 
@@ -48,6 +49,17 @@ static std_string *string_assign(std_string *s, const char *text)
 
 const char *StringCStr(std_string *s) { return s->data ? s->data : ""; }
 void DestroyString(std_string *s) { free(s->data); s->data = NULL; s->size = 0; }
+
+/* std::string assignment and destruction, as the plug-in's module names them */
+std_string *km(std_string *target, std_string *source)
+{
+    char *old = target->data;
+    string_assign(target, StringCStr(source));
+    free(old);
+    return target;
+}
+
+void kn(std_string *s) { DestroyString(s); }
 
 /* ---- time units, MBT, stripe ids ---- */
 
@@ -224,3 +236,123 @@ std_string *SpeakerName(SurroundSpeaker *speaker, std_string *name) { return str
 unsigned char SpeakerHasPosition(SurroundSpeaker *speaker) { return speaker->hasPosition != 0; }
 int SurroundTypeSpeakerCount(SurroundType *type) { return type->count; }
 SurroundSpeaker *SurroundTypeSpeakerAt(SurroundType *type, int index) { return type->speakers[index]; }
+
+/* ---- the surround panner effect ---- */
+
+typedef struct { SurroundType *surroundType; int commands[64]; int commandCount; } SurroundPanner;
+
+void *StandInCreateEffect(SurroundType *surroundType)
+{
+    SurroundPanner *effect = calloc(1, sizeof *effect);
+    effect->surroundType = surroundType;
+    return effect;
+}
+
+SurroundType *SurroundPannerSurroundType(SurroundPanner *effect) { return effect->surroundType; }
+
+/* The effect handles an editor command (0 properties, 1 surround configuration); it keeps them. */
+void kj(SurroundPanner *effect, int code)
+{
+    if (effect->commandCount < 64)
+        effect->commands[effect->commandCount++] = code;
+}
+
+/* The commands received, oldest first; returns how many. */
+int StandInEffectCommands(SurroundPanner *effect, int *commands, int max)
+{
+    int n = effect->commandCount < max ? effect->commandCount : max;
+    memcpy(commands, effect->commands, n * sizeof(int));
+    return effect->commandCount;
+}
+
+/* ---- Win32 windows on X11: a window handle is an X window; Mono's control window sits in a frame ---- */
+
+typedef struct { void *window; void *parent; int destroyed; } WindowRecord;
+
+static WindowRecord window_records[256];
+static int window_record_count;
+static Display *display;
+static int display_opened;
+
+static int ignore_x_error(Display *d, XErrorEvent *e) { (void)d; (void)e; return 0; }
+
+static Display *x_display(void)
+{
+    if (!display_opened) {
+        display_opened = 1;
+        display = XOpenDisplay(NULL);
+    }
+    return display;
+}
+
+static WindowRecord *window_record(void *window)
+{
+    for (int i = 0; i < window_record_count; i++)
+        if (window_records[i].window == window)
+            return &window_records[i];
+    WindowRecord *r = &window_records[window_record_count < 255 ? window_record_count++ : 255];
+    r->window = window; r->parent = NULL; r->destroyed = 0;
+    return r;
+}
+
+static Window x_parent(Window w)
+{
+    Window root, parent = 0, *children = NULL;
+    unsigned int n;
+    if (!XQueryTree(display, w, &root, &parent, &children, &n))
+        return 0;
+    if (children)
+        XFree(children);
+    return parent == root ? 0 : parent;
+}
+
+/* Moves the window's frame into parent (the root when parent is NULL); returns the previous parent. */
+void *SetParent(void *window, void *parent)
+{
+    WindowRecord *r = window_record(window);
+    void *previous = r->parent;
+    if (x_display()) {
+        XErrorHandler handler = XSetErrorHandler(ignore_x_error);
+        Window frame = x_parent((Window)window);
+        XWindowAttributes attributes;
+        if (frame && XGetWindowAttributes(display, frame, &attributes)) {
+            previous = (void *)x_parent(frame);
+            XReparentWindow(display, frame, parent ? (Window)parent : DefaultRootWindow(display), attributes.x, attributes.y);
+            if (parent)
+                XMapWindow(display, frame);
+        }
+        XSync(display, False);
+        XSetErrorHandler(handler);
+    }
+    r->parent = parent;
+    return previous;
+}
+
+/* The window stops showing and is marked destroyed. */
+int DestroyWindow(void *window)
+{
+    WindowRecord *r = window_record(window);
+    if (x_display()) {
+        XErrorHandler handler = XSetErrorHandler(ignore_x_error);
+        Window frame = x_parent((Window)window);
+        XUnmapWindow(display, frame ? frame : (Window)window);
+        XSync(display, False);
+        XSetErrorHandler(handler);
+    }
+    r->destroyed = 1;
+    return 1;
+}
+
+/* The window's parent: on X, the parent of its frame; else the one last set. */
+void *StandInWindowParent(void *window)
+{
+    if (!x_display())
+        return window_record(window)->parent;
+    XErrorHandler handler = XSetErrorHandler(ignore_x_error);
+    Window frame = x_parent((Window)window);
+    void *parent = frame ? (void *)x_parent(frame) : NULL;
+    XSetErrorHandler(handler);
+    return parent;
+}
+
+int StandInWindowDestroyed(void *window) { return window_record(window)->destroyed; }
