@@ -343,15 +343,19 @@ int DestroyWindow(void *window)
     return 1;
 }
 
-/* The window's parent: on X, the parent of its frame; else the one last set. */
+/* The window's parent: while it exists on X, the parent of its frame; else the one last set. */
 void *StandInWindowParent(void *window)
 {
-    if (!x_display())
-        return window_record(window)->parent;
-    XErrorHandler handler = XSetErrorHandler(ignore_x_error);
-    Window frame = x_parent((Window)window);
-    void *parent = frame ? (void *)x_parent(frame) : NULL;
-    XSetErrorHandler(handler);
+    void *parent = window_record(window)->parent;
+    XWindowAttributes attributes;
+    if (x_display()) {
+        XErrorHandler handler = XSetErrorHandler(ignore_x_error);
+        if (XGetWindowAttributes(display, (Window)window, &attributes)) {
+            Window frame = x_parent((Window)window);
+            parent = frame ? (void *)x_parent(frame) : NULL;
+        }
+        XSetErrorHandler(handler);
+    }
     return parent;
 }
 
