@@ -12,9 +12,7 @@ partial class GCSurroundSpeaker : syleNexDotNet.ISurroundSpeaker
         get
         {
             std.NativeBuffer name;
-            Module1.SpeakerName(wrapped, &name);
-            try { return new String(Module1.StringCStr(&name)); }
-            finally { std.NativeBuffer.Destroy(&name); }
+            return Module1.TakeString(Module1.SpeakerName(wrapped, &name));
         }
     }
 

@@ -25,9 +25,7 @@ partial class GCSurroundType : syleNexDotNet.ISurroundType
         get
         {
             std.NativeBuffer name;
-            Module1.SurroundTypeName(surroundType, &name);
-            try { return new String(Module1.StringCStr(&name)); }
-            finally { std.NativeBuffer.Destroy(&name); }
+            return Module1.TakeString(Module1.SurroundTypeName(surroundType, &name));
         }
     }
 

@@ -29,6 +29,15 @@ internal class Module1
     }
 
     /// <summary>
+    /// The text of a native string that the caller owns; the string is destroyed.
+    /// </summary>
+    internal static unsafe string TakeString(std.NativeBuffer* text)
+    {
+        try { return new String(StringCStr(text)); }
+        finally { std.NativeBuffer.Destroy(text); }
+    }
+
+    /// <summary>
     /// The effect handles a command of its editor.
     /// </summary>
     [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl)]

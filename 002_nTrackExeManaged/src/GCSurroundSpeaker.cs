@@ -7,15 +7,7 @@ internal unsafe partial class GCSurroundSpeaker : nTrackDotNet.ISurroundSpeaker
         get
         {
             NativeBlock28 name;
-            Module1.SpeakerName(wrapped, &name);
-            try
-            {
-                return new string(Module1.StringCStr(&name));
-            }
-            finally
-            {
-                Module1.DestroyString(&name);
-            }
+            return Module1.TakeString(Module1.SpeakerName(wrapped, &name));
         }
     }
 

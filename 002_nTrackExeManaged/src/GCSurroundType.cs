@@ -26,15 +26,7 @@ internal unsafe partial class GCSurroundType : nTrackDotNet.ISurroundType
         get
         {
             NativeBlock28 name;
-            Module1.SurroundTypeName(surroundType, &name);
-            try
-            {
-                return new string(Module1.StringCStr(&name));
-            }
-            finally
-            {
-                Module1.DestroyString(&name);
-            }
+            return Module1.TakeString(Module1.SurroundTypeName(surroundType, &name));
         }
     }
 

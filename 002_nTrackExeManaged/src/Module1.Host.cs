@@ -49,6 +49,21 @@ internal partial class Module1
     public static extern unsafe SurroundSpeaker* SurroundTypeSpeakerAt(SurroundType* surroundType, int index);
 
     /// <summary>
+    /// The text of a native string that the caller owns; the string is destroyed.
+    /// </summary>
+    internal static unsafe string TakeString(NativeBlock28* text)
+    {
+        try
+        {
+            return new string(StringCStr(text));
+        }
+        finally
+        {
+            DestroyString(text);
+        }
+    }
+
+    /// <summary>
     /// Constructs the prompt in place: its window, its DelegateTarget and the handle of its modal
     /// loop.
     /// </summary>
