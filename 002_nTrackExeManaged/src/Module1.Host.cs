@@ -4,9 +4,9 @@ using System.Security;
 using System.Windows.Threading;
 
 /// <summary>
-/// The program's own parts of the module that the recovered Module1 names: the host's natives
-/// that the managed API hands its requests to, the host settings it reads, and the prompt and CD
-/// ripping helpers.
+/// The program's own parts of the module that Module1 (the module class, in Module1.cs.cs) names:
+/// the host's natives that the managed API hands its requests to, the host settings it reads, and
+/// the prompt and CD ripping helpers.
 /// </summary>
 internal partial class Module1
 {

@@ -233,6 +233,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint Block16Size(NativeBlock16* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyTree(std.bh* _0);
@@ -308,6 +309,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyObserver(Observer* _0);
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyList(std.bj* _0);
@@ -432,6 +434,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetCurrentThreadId();
 
+    [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void ReleaseSharedCount(boost.detail.shared_count* _0);

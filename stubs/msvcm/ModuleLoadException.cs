@@ -7,7 +7,7 @@ internal class ModuleLoadException : Exception
 	/// <summary>
 	/// Message of an exception raised while undoing a failed load.
 	/// </summary>
-	public const string Nested = "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n";
+	public const string Nested = "The C++ module failed to load, and undoing the load raised a further exception.\n";
 
 	/// <summary>
 	/// The exception raised while undoing the load, when there was one.

@@ -1,8 +1,9 @@
 /*
  * Stand-in for everything native that the managed assemblies call: the program's native core
  * (time units, MBT, stripe ids, the tempo list, samples-time text, songs, loading, editing, locks,
- * surround types and speakers, std::string), the plug-in's surround panner effect, the C runtime (new, delete, pointer encoding, _cexit)
- * and Win32 windows on X11. The real native side is not available here. The StandIn... functions
+ * std containers, boost::shared_ptr, surround types and speakers, std::string), the plug-in's
+ * surround panner effect, the C runtime (new, delete, pointer encoding, _cexit) and Win32 windows
+ * on X11. The real native side is not available here. The StandIn... functions
  * let the examples and tests play the host. Conventions: 44100 Hz, 120 BPM, 4/4, ticks per
  * quarter from the host setting (960 unless changed).
  */
@@ -209,6 +210,104 @@ void EnterReadLock(ReadWriteLock *lock, int timeout) { (void)timeout; lock->read
 void EnterWriteLock(ReadWriteLock *lock, int timeout) { (void)timeout; lock->writers++; }
 void ExitReadLock(ReadWriteLock *lock) { lock->readers--; }
 void ExitWriteLock(ReadWriteLock *lock) { lock->writers--; }
+
+/* ---- std containers and boost::shared_ptr, on the stand-in's own layouts ---- */
+
+typedef struct ListNode { struct ListNode *next; } ListNode;
+typedef struct { ListNode *first; int size; } List;
+typedef struct TreeNode { struct TreeNode *left, *right; } TreeNode;
+typedef struct { TreeNode *root; int size; } Tree;
+typedef struct { int owners; } CountedBlock;
+typedef struct { CountedBlock *block; } SharedCount;
+#pragma pack(push, 4)
+typedef struct { uint32_t stored; SharedCount count; } SharedPtr;
+#pragma pack(pop)
+
+void DestroyList(List *list)
+{
+    while (list->first) {
+        ListNode *next = list->first->next;
+        free(list->first);
+        list->first = next;
+    }
+    list->size = 0;
+}
+
+static void free_tree(TreeNode *node)
+{
+    if (!node)
+        return;
+    free_tree(node->left);
+    free_tree(node->right);
+    free(node);
+}
+
+void DestroyTree(Tree *tree)
+{
+    free_tree(tree->root);
+    tree->root = NULL;
+    tree->size = 0;
+}
+
+void ReleaseSharedCount(SharedCount *count)
+{
+    if (count->block && --count->block->owners == 0) {
+        free(count->block);
+        count->block = NULL;
+    }
+}
+
+void *StandInCreateList(int nodes)
+{
+    List *list = calloc(1, sizeof *list);
+    for (; list->size < nodes; list->size++) {
+        ListNode *node = calloc(1, sizeof *node);
+        node->next = list->first;
+        list->first = node;
+    }
+    return list;
+}
+
+/* Nodes are numbered as in a heap: node i has children 2i+1 and 2i+2. */
+static TreeNode *tree_node(int index, int nodes)
+{
+    if (index >= nodes)
+        return NULL;
+    TreeNode *node = calloc(1, sizeof *node);
+    node->left = tree_node(2 * index + 1, nodes);
+    node->right = tree_node(2 * index + 2, nodes);
+    return node;
+}
+
+void *StandInCreateTree(int nodes)
+{
+    Tree *tree = calloc(1, sizeof *tree);
+    tree->root = tree_node(0, nodes);
+    tree->size = nodes;
+    return tree;
+}
+
+/* The number of nodes still held (-1 when the size does not match them). */
+static int tree_count(TreeNode *node) { return node ? 1 + tree_count(node->left) + tree_count(node->right) : 0; }
+int StandInTreeSize(Tree *tree) { return tree_count(tree->root) == tree->size ? tree->size : -1; }
+
+int StandInListSize(List *list)
+{
+    int n = 0;
+    for (ListNode *node = list->first; node; node = node->next)
+        n++;
+    return n == list->size ? n : -1;
+}
+
+void *StandInCreateSharedPtr(int owners)
+{
+    SharedPtr *ptr = calloc(1, sizeof *ptr);
+    ptr->count.block = calloc(1, sizeof(CountedBlock));
+    ptr->count.block->owners = owners;
+    return ptr;
+}
+
+int StandInSharedPtrOwners(SharedPtr *ptr) { return ptr->count.block ? ptr->count.block->owners : 0; }
 
 /* ---- surround types and speakers ---- */
 

@@ -68,6 +68,24 @@ public unsafe class ModuleTests
     }
 
     [Fact]
+    public void DestroyHelpersEmptyContainersAndReleaseAnOwner()
+    {
+        std.bf* list = StandIn.CreateList(3);
+        std.be* tree = StandIn.CreateTree(5);
+        boost.cd* sharedPtr = StandIn.CreateSharedPtr(2);
+        Assert.Equal(3, StandIn.ListSize(list));
+        Assert.Equal(5, StandIn.TreeSize(tree));
+
+        Module1.DestroyContainer(list);
+        Module1.DestroyContainer(tree);
+        Module1.DestroySharedPtr(sharedPtr);
+
+        Assert.Equal(0, StandIn.ListSize(list));
+        Assert.Equal(0, StandIn.TreeSize(tree));
+        Assert.Equal(1, StandIn.SharedPtrOwners(sharedPtr));
+    }
+
+    [Fact]
     public void ManagedCodeIsSafeOutsideDllMainStartAndStop()
     {
         Module1.@new(1);

@@ -43,6 +43,24 @@ static unsafe class StandIn
     [DllImport("nTrackNative")]
     public static extern void EnterWriteLock(syleNex.Sync.ReadWriteLockWordTearing* lockWord, int timeout);
 
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateList")]
+    public static extern std.bf* CreateList(int nodes);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInListSize")]
+    public static extern int ListSize(std.bf* list);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateTree")]
+    public static extern std.be* CreateTree(int nodes);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInTreeSize")]
+    public static extern int TreeSize(std.be* tree);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInCreateSharedPtr")]
+    public static extern boost.cd* CreateSharedPtr(int owners);
+
+    [DllImport("nTrackNative", EntryPoint = "StandInSharedPtrOwners")]
+    public static extern int SharedPtrOwners(boost.cd* sharedPtr);
+
     [DllImport("nTrackNative", EntryPoint = "StandInCreateSurroundType")]
     public static extern SurroundType* CreateSurroundType(string name);
 
