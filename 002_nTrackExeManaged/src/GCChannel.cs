@@ -29,6 +29,7 @@ internal unsafe class GCChannel : nTrackDotNet.IChannel, IDisposable
         if (a)
         {
             Module1.delete(channelID);
+            channelID = null;
         }
     }
 

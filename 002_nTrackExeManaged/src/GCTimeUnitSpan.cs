@@ -50,6 +50,7 @@ partial class GCTimeUnitSpan : nTrackDotNet.ITimeUnitSpan, IDisposable
         if (a)
         {
             Module1.delete(wrapped);
+            wrapped = null;
         }
     }
 };

@@ -63,6 +63,7 @@ unsafe class GCTimeUnit : nTrackDotNet.ITimeUnit, IDisposable
 		if (a)
 		{
 			Module1.delete(t);
+			t = null;
 		}
 	}
 

@@ -96,6 +96,11 @@ public unsafe class ApiTests
         Assert.Equal(new long[] { 0, 88200 }, new[] { StandIn.TrackPosition(nativeSong, 0), StandIn.TrackPosition(nativeSong, 1) });
         Assert.Equal(2, song.GetChannels(MStripeID.StripeMode.kStripeModeAudio).Count);
         Assert.IsType<GCChannel>(song.GetTrack(1));
+        var channel = (GCChannel)song.GetTrack(1);
+        channel.Dispose();
+        var id = typeof(GCChannel).GetField("channelID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.True(System.Reflection.Pointer.Unbox(id.GetValue(channel)) == null);
+        channel.Dispose();
         Assert.Throws<ArgumentOutOfRangeException>(() => song.GetTrack(2));
         Assert.Throws<InvalidOperationException>(() => song.AddChannel(song.GetTrack(0)));
     }

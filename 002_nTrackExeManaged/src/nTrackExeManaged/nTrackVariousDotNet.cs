@@ -44,14 +44,14 @@ namespace nTrackExeManaged
 		}
 
 		/// <summary>
-		/// Frees the native time unit; the pointer is not cleared, so a second Dispose frees it
-		/// again.
+		/// Frees the native time unit and clears the pointer, so a second Dispose frees nothing.
 		/// </summary>
 		protected virtual unsafe void Dispose(Boolean a)
 		{
 			if (a)
 			{
 				Module1.delete(timeUnit);
+				timeUnit = null;
 			}
 		}
 
