@@ -34,13 +34,15 @@ partial class GCSurroundType : syleNexDotNet.ISurroundType
     virtual public List<syleNexDotNet.ISurroundSpeaker> Speakers { get { return speakersList; } }   
 
     /// <summary>
-    /// Types are equal when names match; a non-ISurroundType argument gives false rather than an
-    /// exception.
+    /// Types are equal when names match; a null or non-ISurroundType argument gives false rather
+    /// than an exception.
     /// </summary>
     public override bool Equals(object o)
     {
         try
         {
+            if (o == null)
+                return false;
             return ((syleNexDotNet.ISurroundType)o).Name == Name; 
 
         }

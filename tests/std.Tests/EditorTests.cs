@@ -141,6 +141,7 @@ public unsafe class EditorTests
         Assert.True(surround.Equals(new GCSurroundType(Type("5.1"))));
         Assert.False(surround.Equals(new GCSurroundType(Type("7.1"))));
         Assert.False(surround.Equals("5.1"));
+        Assert.False(surround.Equals(null));
     }
 
     [Fact]
