@@ -29,8 +29,12 @@ namespace ntTest
 				XmlSerializer xmlSer = new XmlSerializer(typeof(TesterConfiguration));
 				FileStream fStream = new FileStream(fileName,FileMode.Open);
 
-				tester = (TesterConfiguration)xmlSer.Deserialize(fStream);
-				fStream.Close();
+				try {
+					tester = (TesterConfiguration)xmlSer.Deserialize(fStream);
+				}
+				finally {
+					fStream.Close();
+				}
 
 				return tester;
 			}
