@@ -95,8 +95,7 @@ public unsafe class ApiTests
         Assert.Equal("b.wav", StandIn.TrackFile(nativeSong, 1));
         Assert.Equal(new long[] { 0, 88200 }, new[] { StandIn.TrackPosition(nativeSong, 0), StandIn.TrackPosition(nativeSong, 1) });
         Assert.Equal(2, song.GetChannels(MStripeID.StripeMode.kStripeModeAudio).Count);
-        Assert.IsType<GCChannel>(song.GetTrack(1));
-        var channel = (GCChannel)song.GetTrack(1);
+        var channel = Assert.IsType<GCChannel>(song.GetTrack(1));
         channel.Dispose();
         var id = typeof(GCChannel).GetField("channelID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         Assert.True(System.Reflection.Pointer.Unbox(id.GetValue(channel)) == null);
