@@ -13,7 +13,7 @@ for project in "${projects[@]}"; do
   dotnet build "$project" -nologo -v quiet
 done
 if [ -f build/libnTrackNative.so ]; then
-  for output in $(find 00* tests examples -type d -path '*/bin/Debug/net48'); do
+  for output in $(find std nTrackExeManaged ntTest tests examples -type d -path '*/bin/Debug/net48'); do
     cp build/libnTrackNative.so "$output/"
   done
 fi

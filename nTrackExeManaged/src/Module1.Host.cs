@@ -4,7 +4,7 @@ using System.Security;
 using System.Windows.Threading;
 
 /// <summary>
-/// The program's own parts of the module that Module1 (the module class, in Module1.cs.cs) names:
+/// The program's own parts of the module that Module1 (the module class, in Module1.cs) names:
 /// the host's natives that the managed API hands its requests to, the host settings it reads, and
 /// the prompt and CD ripping helpers.
 /// </summary>
