@@ -18,7 +18,7 @@ internal partial class Module1
     /// <summary>
     /// The connector of the empty-project prompt being created.
     /// </summary>
-    internal static unsafe syleNex.UI.EmptyProjectConnector* hj;
+    internal static unsafe syleNex.UI.EmptyProjectConnector* emptyProjectConnector;
 
     [DllImport("nTrackNative")]
     [SuppressUnmanagedCodeSecurity]
@@ -67,7 +67,7 @@ internal partial class Module1
     /// Constructs the prompt in place: its window, its DelegateTarget and the handle of its modal
     /// loop.
     /// </summary>
-    internal static unsafe EmptyProjectPromptImpl* sl(EmptyProjectPromptImpl* prompt)
+    internal static unsafe EmptyProjectPromptImpl* ConstructEmptyProjectPrompt(EmptyProjectPromptImpl* prompt)
     {
         prompt->window.handle = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
         CreateWpfWindow(&prompt->window, null, 0u);
@@ -76,7 +76,7 @@ internal partial class Module1
         return prompt;
     }
 
-    internal static unsafe void rw(syleNex.CDImporter* importer)
+    internal static unsafe void SetCDImporter(syleNex.CDImporter* importer)
     {
         CDRipping.Controller.Instance().importer = importer;
     }

@@ -851,7 +851,7 @@ internal partial class Module1
     /// </summary>
     internal static bool NeedsInitialization()
     {
-        return (qc() && !dp) || (qd() && !dr && __native_startup_state == __enative_startup_state.__uninitialized);
+        return (IsNonDefaultAppDomain() && !appDomainInitialized) || (IsDefaultAppDomain() && !processInitialized && __native_startup_state == __enative_startup_state.__uninitialized);
     }
 
     internal static void ResetExitRegistered()
@@ -896,7 +896,7 @@ internal partial class Module1
 
         NativeHandle* ptr2 = (NativeHandle*)ptr;
         SetHandleMessage(ptr2, text);
-        qf();
+        InitializeNative();
     }
 
     [DebuggerStepThrough]
@@ -916,20 +916,20 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Runs the exit callbacks and then resets the startup flags. _cexit runs only when dv is set,
-    /// and the startup state returns to uninitialized so a later load can initialize again.
+    /// Runs the exit callbacks and then resets the startup flags. _cexit runs only when the native
+    /// startup was done here, and the startup state returns to uninitialized so a later load can initialize again.
     /// </summary>
     internal static unsafe int NativeExitCallback(void* cookie)
     {
         _exit_callback();
-        dp = false;
-        if (dv)
+        appDomainInitialized = false;
+        if (nativeStartupDoneHere)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            dv = false;
+            nativeStartupDoneHere = false;
         }
-        dr = false;
+        processInitialized = false;
         return 0;
     }
 
@@ -946,13 +946,13 @@ internal partial class Module1
         {
             if (Interlocked.Exchange(ref exitFlag, 1) == 0)
             {
-                // ds counts loaded instances. Only the call that brings it to zero runs the final
+                // Only the call that brings the count of loaded instances to zero runs the final
                 // teardown after the callbacks.
-                bool unloadingAppDomain = Interlocked.Decrement(ref ds) == 0;
+                bool unloadingAppDomain = Interlocked.Decrement(ref loadedInstances) == 0;
                 RunAppExitCallbacks();
                 if (unloadingAppDomain)
                 {
-                    qw();
+                    FinalTeardown();
                 }
             }
         }
@@ -968,11 +968,11 @@ internal partial class Module1
     {
         try
         {
-            bool unloadingAppDomain = Interlocked.Decrement(ref ds) == 0;
+            bool unloadingAppDomain = Interlocked.Decrement(ref loadedInstances) == 0;
             RunAppExitCallbacks();
             if (unloadingAppDomain)
             {
-                qw();
+                FinalTeardown();
             }
         }
         catch (Exception e)
@@ -1002,20 +1002,20 @@ internal partial class Module1
             NativeHandle* ptr2 = (NativeHandle*)ptr;
             SetHandleMessage(ptr2, text);
             // The increment sits in the finally block of an empty constrained try. This keeps a
-            // thread abort from landing between bumping ds and setting flag, which would leave the
-            // count and the cleanup decision out of step.
+            // thread abort from landing between bumping loadedInstances and setting flag, which would
+            // leave the count and the cleanup decision out of step.
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
             }
             finally
             {
-                Interlocked.Increment(ref ds);
+                Interlocked.Increment(ref loadedInstances);
                 flag = true;
             }
-            // Errors from here on are caught below. Cleanup runs only when ds was incremented, and
-            // then a load exception is raised carrying the stage message.
-            qt(languages);
+            // Errors from here on are caught below. Cleanup runs only when loadedInstances was
+            // incremented, and then a load exception is raised carrying the stage message.
+            RunLoadStages(languages);
         }
         catch (Exception e)
         {
@@ -1125,7 +1125,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static bool HasLock()
     {
-        return rl() != null;
+        return GetLockObject() != null;
     }
 
     /// <summary>
@@ -1139,7 +1139,7 @@ internal partial class Module1
         {
             object value = new object();
             handleSlot = null;
-            rk(value);
+            SetLockObject(value);
             handleDepth = 0;
         }
         handleDepth++;
@@ -1151,7 +1151,7 @@ internal partial class Module1
         bool flag = false;
         if (HasLock())
         {
-            Monitor.Enter(rl());
+            Monitor.Enter(GetLockObject());
             flag = true;
         }
         return flag;
@@ -1163,7 +1163,7 @@ internal partial class Module1
         bool flag = false;
         if (HasLock())
         {
-            Monitor.Exit(rl());
+            Monitor.Exit(GetLockObject());
             flag = true;
         }
         return flag;
@@ -1177,7 +1177,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Drops one reference. rm runs only when the depth reaches zero, so the calls must be paired
+    /// Drops one reference. FreeLockObject runs only when the depth reaches zero, so the calls must be paired
     /// with AddLockRef.
     /// </summary>
     [DebuggerStepThrough]
@@ -1187,7 +1187,7 @@ internal partial class Module1
 
         if (handleDepth == 0)
         {
-            rm();
+            FreeLockObject();
         }
     }
 
@@ -1204,9 +1204,9 @@ internal partial class Module1
         if (AcquireLockRef() == condition)
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
-            fa = (void**)_encode_pointer(memory.ToPointer());
-            fb = fa;
-            ez = 32u;
+            __onexitbegin_m = (void**)_encode_pointer(memory.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size_m = 32u;
             result = 1;
         }
         return result;
@@ -1250,11 +1250,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// rw receives the importer before the window is shown.
+    /// The controller receives the importer before the window is shown.
     /// </summary>
     internal static unsafe void ShowCDRipping(syleNex.CDImporter* importer)
     {
-        rw(importer);
+        SetCDImporter(importer);
         CDRipping.Controller.Instance().Show();
     }
 
@@ -1334,12 +1334,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Stores the connector in hj before constructing, then builds the 20-byte prompt. If
+    /// Stores the connector in emptyProjectConnector first, then builds the 20-byte prompt. If
     /// construction throws, the raw block is released, and a failed allocation returns null.
     /// </summary>
     internal static unsafe syleNex.UI.EmptyProjectPrompt* CreateEmptyProjectPrompt(syleNex.UI.EmptyProjectConnector* connector)
     {
-        hj = connector;
+        emptyProjectConnector = connector;
         EmptyProjectPromptImpl* prompt = (EmptyProjectPromptImpl*)@new(20u);
         bool constructed = false;
         EmptyProjectPromptImpl* result;
@@ -1347,7 +1347,7 @@ internal partial class Module1
         {
             if (prompt != null)
             {
-                result = sl(prompt);
+                result = ConstructEmptyProjectPrompt(prompt);
                 constructed = true;
             }
             else

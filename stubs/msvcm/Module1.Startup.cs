@@ -52,20 +52,20 @@ internal partial class Module1
 	internal static uint __native_vcclrit_reason = uint.MaxValue;
 
 	/// <summary>
-	/// dp: this appdomain is initialized; dr: the native startup ran for the process; dv: that
-	/// startup was done here, so _cexit runs at exit; ds: loaded instances.
+	/// Whether this appdomain is initialized, whether the native startup ran for the process, whether
+	/// that startup was done here (so _cexit runs at exit), and the count of loaded instances.
 	/// </summary>
-	internal static bool dp;
-	internal static bool dr;
-	internal static bool dv;
-	internal static int ds;
+	internal static bool appDomainInitialized;
+	internal static bool processInitialized;
+	internal static bool nativeStartupDoneHere;
+	internal static int loadedInstances;
 
 	/// <summary>
 	/// The per-process exit list: encoded begin and end, and its size in entries.
 	/// </summary>
-	internal static unsafe void** fa;
-	internal static unsafe void** fb;
-	internal static uint ez;
+	internal static unsafe void** __onexitbegin_m;
+	internal static unsafe void** __onexitend_m;
+	internal static uint __exit_list_size_m;
 
 	/// <summary>
 	/// The module's start: runs the load stages with a LanguageSupport for their messages.
@@ -87,7 +87,7 @@ internal partial class Module1
 	/// <summary>
 	/// The per-appdomain path applies outside the default appdomain.
 	/// </summary>
-	internal static bool qc()
+	internal static bool IsNonDefaultAppDomain()
 	{
 		return !AppDomain.CurrentDomain.IsDefaultAppDomain();
 	}
@@ -95,7 +95,7 @@ internal partial class Module1
 	/// <summary>
 	/// The per-process path applies in the default appdomain.
 	/// </summary>
-	internal static bool qd()
+	internal static bool IsDefaultAppDomain()
 	{
 		return AppDomain.CurrentDomain.IsDefaultAppDomain();
 	}
@@ -103,27 +103,27 @@ internal partial class Module1
 	/// <summary>
 	/// Runs the native startup of the process once.
 	/// </summary>
-	internal static void qf()
+	internal static void InitializeNative()
 	{
 		if (__native_startup_state == __enative_startup_state.__uninitialized)
 		{
 			__native_startup_state = __enative_startup_state.__initializing;
 			__native_startup_state = __enative_startup_state.__initialized;
-			dv = true;
+			nativeStartupDoneHere = true;
 		}
-		dr = true;
+		processInitialized = true;
 	}
 
 	/// <summary>
 	/// The load stages: the default appdomain, the exit lists, then the unload events.
 	/// </summary>
-	internal static unsafe void qt(d.LanguageSupport* languages)
+	internal static unsafe void RunLoadStages(d.LanguageSupport* languages)
 	{
 		loadState = d.Progress.State.Started;
 		if (NeedsInitialization())
 		{
 			initState = d.Progress.State.Started;
-			if (qd())
+			if (IsDefaultAppDomain())
 			{
 				InitializeDefaultAppDomain(languages);
 			}
@@ -134,7 +134,7 @@ internal partial class Module1
 		{
 			exitRegistered = 1;
 		}
-		dp = true;
+		appDomainInitialized = true;
 		RegisterUnloadEvents(languages);
 		registrationDone = true;
 		registerState = d.Progress.State.Completed;
@@ -144,24 +144,24 @@ internal partial class Module1
 	/// <summary>
 	/// Final teardown, once the last instance is gone.
 	/// </summary>
-	internal static unsafe void qw()
+	internal static unsafe void FinalTeardown()
 	{
 		unloadState = d.Progress.State.Started;
 		NativeExitCallback(null);
 		unloadState = d.Progress.State.Completed;
 	}
 
-	internal static unsafe void rk(object value)
+	internal static unsafe void SetLockObject(object value)
 	{
 		handleSlot = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
-	internal static unsafe object rl()
+	internal static unsafe object GetLockObject()
 	{
 		return handleSlot == null ? null : GCHandle.FromIntPtr(new IntPtr(handleSlot)).Target;
 	}
 
-	internal static unsafe void rm()
+	internal static unsafe void FreeLockObject()
 	{
 		if (handleSlot != null)
 		{
@@ -177,7 +177,7 @@ internal partial class Module1
 
 	internal static unsafe void _exit_callback()
 	{
-		RunExitList(ref fa, ref fb, ref ez);
+		RunExitList(ref __onexitbegin_m, ref __onexitend_m, ref __exit_list_size_m);
 	}
 
 	/// <summary>

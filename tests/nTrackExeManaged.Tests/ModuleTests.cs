@@ -21,15 +21,15 @@ public unsafe class ModuleTests
         var begin = (void**)Module1._decode_pointer(Module1.__onexitbegin_app_domain);
         *begin = Module1._encode_pointer((void*)(delegate*<void>)&OnExit);
         Module1.__onexitend_app_domain = (void**)Module1._encode_pointer(begin + 1);
-        int loaded = Module1.ds;
+        int loaded = Module1.loadedInstances;
 
         Module1.DomainUnload(null, EventArgs.Empty);
         Module1.DomainUnload(null, EventArgs.Empty);
 
         Assert.Equal(1, exits);
-        Assert.Equal(loaded - 1, Module1.ds);
+        Assert.Equal(loaded - 1, Module1.loadedInstances);
         Assert.Equal(0u, Module1.__exit_list_size_app_domain);
-        Assert.Equal(0u, Module1.ez);
+        Assert.Equal(0u, Module1.__exit_list_size_m);
         Assert.Equal(d.Progress.State.Completed, Module1.unloadState);
         Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
     }
@@ -112,22 +112,22 @@ public unsafe class ModuleTests
     public void InitializationIsNeededUntilTheNativeStartupRan()
     {
         Module1.@new(1);
-        bool dr = Module1.dr;
+        bool processInitialized = Module1.processInitialized;
         __enative_startup_state state = Module1.__native_startup_state;
         try
         {
-            Module1.dr = false;
+            Module1.processInitialized = false;
             Module1.__native_startup_state = __enative_startup_state.__uninitialized;
             Assert.True(Module1.NeedsInitialization());
             Module1.__native_startup_state = __enative_startup_state.__initializing;
             Assert.False(Module1.NeedsInitialization());
-            Module1.dr = true;
+            Module1.processInitialized = true;
             Module1.__native_startup_state = __enative_startup_state.__uninitialized;
             Assert.False(Module1.NeedsInitialization());
         }
         finally
         {
-            Module1.dr = dr;
+            Module1.processInitialized = processInitialized;
             Module1.__native_startup_state = state;
         }
     }
