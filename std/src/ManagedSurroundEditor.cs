@@ -44,7 +44,7 @@ class ManagedSurroundEditor : ManagedEditor, syleNexDotNet.ISurroundParameters
 
 
 
-        Module1.kj(managedSurroundEditor.GetEfx(), ThumbnailEditor.ThumnailCallbackCode.PROPERTIES);
+        Module1.HandleEditorCommand(managedSurroundEditor.GetEfx(), ThumbnailEditor.ThumnailCallbackCode.PROPERTIES);
     }
 
     virtual public unsafe void SurroundConfiguration()
@@ -54,7 +54,7 @@ class ManagedSurroundEditor : ManagedEditor, syleNexDotNet.ISurroundParameters
         System.Runtime.InteropServices.GCHandle gcHandle = (System.Runtime.InteropServices.GCHandle)original;
         ManagedSurroundEditor managedSurroundEditor = (ManagedSurroundEditor)gcHandle.Target;
 
-        Module1.kj(managedSurroundEditor.GetEfx(), ThumbnailEditor.ThumnailCallbackCode.SURROUND_CONFIGURATION);
+        Module1.HandleEditorCommand(managedSurroundEditor.GetEfx(), ThumbnailEditor.ThumnailCallbackCode.SURROUND_CONFIGURATION);
 
     }
 

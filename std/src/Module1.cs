@@ -42,15 +42,15 @@ internal class Module1
     /// </summary>
     [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void kj(SurroundPanner* _0, ThumbnailEditor.ThumnailCallbackCode _1);
+    public static extern unsafe void HandleEditorCommand(SurroundPanner* _0, ThumbnailEditor.ThumnailCallbackCode _1);
 
     [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.NativeBuffer* km(std.NativeBuffer* _0, std.NativeBuffer* _1);
+    public static extern unsafe std.NativeBuffer* AssignString(std.NativeBuffer* _0, std.NativeBuffer* _1);
 
     [DllImport("nTrackNative", CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void kn(std.NativeBuffer* _0);
+    public static extern unsafe void DestroyString(std.NativeBuffer* _0);
 
     [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]

@@ -51,16 +51,13 @@ static std_string *string_assign(std_string *s, const char *text)
 const char *StringCStr(std_string *s) { return s->data ? s->data : ""; }
 void DestroyString(std_string *s) { free(s->data); s->data = NULL; s->size = 0; }
 
-/* std::string assignment and destruction, as the plug-in's module names them */
-std_string *km(std_string *target, std_string *source)
+std_string *AssignString(std_string *target, std_string *source)
 {
     char *old = target->data;
     string_assign(target, StringCStr(source));
     free(old);
     return target;
 }
-
-void kn(std_string *s) { DestroyString(s); }
 
 /* ---- time units, MBT, stripe ids ---- */
 
@@ -350,7 +347,7 @@ void *StandInCreateEffect(SurroundType *surroundType)
 SurroundType *SurroundPannerSurroundType(SurroundPanner *effect) { return effect->surroundType; }
 
 /* The effect handles an editor command (0 properties, 1 surround configuration); it keeps them. */
-void kj(SurroundPanner *effect, int code)
+void HandleEditorCommand(SurroundPanner *effect, int code)
 {
     if (effect->commandCount < 64)
         effect->commands[effect->commandCount++] = code;

@@ -16,13 +16,13 @@ namespace std
 		[SpecialName]
 		public unsafe static void AssignFrom(NativeBuffer* target, NativeBuffer* source)
 		{
-			Module1.km(target, source);
+			Module1.AssignString(target, source);
 		}
 
 		[SpecialName]
 		public unsafe static void Destroy(NativeBuffer* target)
 		{
-			Module1.kn(target);
+			Module1.DestroyString(target);
 		}
 	}
 }
