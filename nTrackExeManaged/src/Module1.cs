@@ -19,22 +19,22 @@ internal partial class Module1
     internal static int exitFlag;
 
     [FixedAddressValueType]
-    internal static d.Progress.State loadState;
+    internal static CrtImplementationDetails.Progress.State loadState;
 
     [FixedAddressValueType]
     internal static bool registrationDone;
 
     [FixedAddressValueType]
-    internal static d.Progress.State initState;
+    internal static CrtImplementationDetails.Progress.State initState;
 
     [FixedAddressValueType]
     internal static int exitRegistered;
 
     [FixedAddressValueType]
-    internal static d.Progress.State registerState;
+    internal static CrtImplementationDetails.Progress.State registerState;
 
     [FixedAddressValueType]
-    internal static d.Progress.State unloadState;
+    internal static CrtImplementationDetails.Progress.State unloadState;
 
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
@@ -871,42 +871,36 @@ internal partial class Module1
 
     internal static void ResetRegisterState()
     {
-        registerState = d.Progress.State.NotStarted;
+        registerState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetInitState()
     {
-        initState = d.Progress.State.NotStarted;
+        initState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetUnloadState()
     {
-        unloadState = d.Progress.State.NotStarted;
+        unloadState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetLoadState()
     {
-        loadState = d.Progress.State.NotStarted;
+        loadState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
-    internal static unsafe void InitializeDefaultAppDomain(d.LanguageSupport* languages)
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* languages)
     {
-        d.LanguageSupport* ptr = languages;
         string text = "The C++ module failed to load while attempting to initialize the default appdomain.\n";
-
-        NativeHandle* ptr2 = (NativeHandle*)ptr;
-        SetHandleMessage(ptr2, text);
+        SetHandleMessage((NativeHandle*)languages, text);
         InitializeNative();
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void RegisterUnloadEvents(d.LanguageSupport* languages)
+    internal static unsafe void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* languages)
     {
-        d.LanguageSupport* ptr = languages;
         string text = "The C++ module failed to load during registration for the unload events.\n";
-
-        NativeHandle* ptr2 = (NativeHandle*)ptr;
-        SetHandleMessage(ptr2, text);
+        SetHandleMessage((NativeHandle*)languages, text);
         RegisterModuleUninitializer(new EventHandler(DomainUnload));
     }
 
@@ -964,7 +958,7 @@ internal partial class Module1
     /// </summary>
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void CleanupOnFailure(d.LanguageSupport* languages, Exception innerException)
+    internal static unsafe void CleanupOnFailure(CrtImplementationDetails.LanguageSupport* languages, Exception innerException)
     {
         try
         {
@@ -991,16 +985,14 @@ internal partial class Module1
     /// </summary>
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static unsafe void LoadModule(d.LanguageSupport* languages)
+    internal static unsafe void LoadModule(CrtImplementationDetails.LanguageSupport* languages)
     {
         bool flag = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            d.LanguageSupport* ptr = languages;
             string text = "The C++ module failed to load.\n";
-            NativeHandle* ptr2 = (NativeHandle*)ptr;
-            SetHandleMessage(ptr2, text);
+            SetHandleMessage((NativeHandle*)languages, text);
             // The increment sits in the finally block of an empty constrained try. This keeps a
             // thread abort from landing between bumping loadedInstances and setting flag, which would
             // leave the count and the cleanup decision out of step.
@@ -1023,34 +1015,25 @@ internal partial class Module1
             {
                 CleanupOnFailure(languages, e);
             }
-            d.LanguageSupport* ptr3 = languages;
-
-            NativeHandle* ptr4 = (NativeHandle*)ptr3;
-            ThrowModuleLoadException(GetHandleMessage(ptr4), e);
+            ThrowModuleLoadException(GetHandleMessage((NativeHandle*)languages), e);
         }
         catch
         {
-            bool flag3 = flag;
-            if (flag3)
+            if (flag)
             {
                 CleanupOnFailure(languages, null);
             }
-            d.LanguageSupport* ptr5 = languages;
-
-            NativeHandle* ptr6 = (NativeHandle*)ptr5;
-            ThrowModuleLoadException(GetHandleMessage(ptr6), null);
+            ThrowModuleLoadException(GetHandleMessage((NativeHandle*)languages), null);
         }
     }
 
-    internal static unsafe d.LanguageSupport* ConstructLanguageSupport(d.LanguageSupport* languages)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* languages)
     {
-        d.LanguageSupport* ptr = languages;
-        NativeHandle* ptr2 = (NativeHandle*)ptr;
-        AllocHandle(ptr2);
-        return ptr;
+        AllocHandle((NativeHandle*)languages);
+        return languages;
     }
 
-    internal static unsafe void DestroyLanguageSupport(d.LanguageSupport* languages)
+    internal static unsafe void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* languages)
     {
         FreeHandle((NativeHandle*)languages);
     }
@@ -1233,7 +1216,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetThisModuleHandle()
     {
-        return typeof(d.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace d
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// GCHandle slot holding the message of the load stage that is running.
@@ -72,7 +72,7 @@ internal partial class Module1
 	/// </summary>
 	static unsafe Module1()
 	{
-		d.LanguageSupport languages;
+		CrtImplementationDetails.LanguageSupport languages;
 		ConstructLanguageSupport(&languages);
 		try
 		{
@@ -117,19 +117,19 @@ internal partial class Module1
 	/// <summary>
 	/// The load stages: the default appdomain, the exit lists, then the unload events.
 	/// </summary>
-	internal static unsafe void RunLoadStages(d.LanguageSupport* languages)
+	internal static unsafe void RunLoadStages(CrtImplementationDetails.LanguageSupport* languages)
 	{
-		loadState = d.Progress.State.Started;
+		loadState = CrtImplementationDetails.Progress.State.Started;
 		if (NeedsInitialization())
 		{
-			initState = d.Progress.State.Started;
+			initState = CrtImplementationDetails.Progress.State.Started;
 			if (IsDefaultAppDomain())
 			{
 				InitializeDefaultAppDomain(languages);
 			}
-			initState = d.Progress.State.Completed;
+			initState = CrtImplementationDetails.Progress.State.Completed;
 		}
-		registerState = d.Progress.State.Started;
+		registerState = CrtImplementationDetails.Progress.State.Started;
 		if (_initatexit_app_domain() != 0 && _initatexit_m() != 0)
 		{
 			exitRegistered = 1;
@@ -137,8 +137,8 @@ internal partial class Module1
 		appDomainInitialized = true;
 		RegisterUnloadEvents(languages);
 		registrationDone = true;
-		registerState = d.Progress.State.Completed;
-		loadState = d.Progress.State.Completed;
+		registerState = CrtImplementationDetails.Progress.State.Completed;
+		loadState = CrtImplementationDetails.Progress.State.Completed;
 	}
 
 	/// <summary>
@@ -146,9 +146,9 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void FinalTeardown()
 	{
-		unloadState = d.Progress.State.Started;
+		unloadState = CrtImplementationDetails.Progress.State.Started;
 		NativeExitCallback(null);
-		unloadState = d.Progress.State.Completed;
+		unloadState = CrtImplementationDetails.Progress.State.Completed;
 	}
 
 	internal static unsafe void SetLockObject(object value)

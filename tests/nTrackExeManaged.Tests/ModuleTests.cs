@@ -12,7 +12,7 @@ public unsafe class ModuleTests
     public void ModuleStartsAndUnloadsOnce()
     {
         Module1.@new(1);
-        Assert.Equal(d.Progress.State.Completed, Module1.loadState);
+        Assert.Equal(CrtImplementationDetails.Progress.State.Completed, Module1.loadState);
         Assert.True(Module1.registrationDone);
         Assert.Equal(1, Module1.exitRegistered);
         Assert.Equal(__enative_startup_state.__initialized, Module1.__native_startup_state);
@@ -30,14 +30,14 @@ public unsafe class ModuleTests
         Assert.Equal(loaded - 1, Module1.loadedInstances);
         Assert.Equal(0u, Module1.__exit_list_size_app_domain);
         Assert.Equal(0u, Module1.__exit_list_size_m);
-        Assert.Equal(d.Progress.State.Completed, Module1.unloadState);
+        Assert.Equal(CrtImplementationDetails.Progress.State.Completed, Module1.unloadState);
         Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
     }
 
     [Fact]
     public void HandleMessageRoundTrips()
     {
-        d.LanguageSupport languages;
+        CrtImplementationDetails.LanguageSupport languages;
         Module1.ConstructLanguageSupport(&languages);
         Module1.SetHandleMessage((NativeHandle*)&languages, "stage one");
         Assert.Equal("stage one", Module1.GetHandleMessage((NativeHandle*)&languages));
