@@ -182,7 +182,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.ay* InitializeContainer(std.ay* _0);
+    public static extern unsafe std.Container* InitializeContainer(std.Container* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -190,15 +190,15 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bb* ConstructCloserPtr(std.bb* _0, EmptyProjectCloser* _1);
+    public static extern unsafe std.CloserPtr* ConstructCloserPtr(std.CloserPtr* _0, EmptyProjectCloser* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyCloserPtr(std.bb* _0);
+    public static extern unsafe void DestroyCloserPtr(std.CloserPtr* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void ResetCloserPtr(std.bb* _0, EmptyProjectCloser* _1);
+    public static extern unsafe void ResetCloserPtr(std.CloserPtr* _0, EmptyProjectCloser* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -210,24 +210,24 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bc* Block16Begin(NativeBlock16* _0, std.bc* _1);
+    public static extern unsafe std.Block16Iterator* Block16Begin(NativeBlock16* _0, std.Block16Iterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bc* Block16End(NativeBlock16* _0, std.bc* _1);
+    public static extern unsafe std.Block16Iterator* Block16End(NativeBlock16* _0, std.Block16Iterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe NativeBlock28* IteratorValue(std.bd* _0);
+    public static extern unsafe NativeBlock28* IteratorValue(std.StringIterator* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bd* IteratorNext(std.bd* _0);
+    public static extern unsafe std.StringIterator* IteratorNext(std.StringIterator* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool IteratorsDiffer(std.bd* _0, std.bd* _1);
+    public static extern unsafe bool IteratorsDiffer(std.StringIterator* _0, std.StringIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -236,7 +236,7 @@ internal partial class Module1
     [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyTree(std.bh* _0);
+    public static extern unsafe void DestroyTree(std.Tree* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -312,7 +312,7 @@ internal partial class Module1
     [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyList(std.bj* _0);
+    public static extern unsafe void DestroyList(std.List* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -422,7 +422,7 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe syleNex.InTrackChannel* SharedChannelGet(boost.cd* _0);
+    public static extern unsafe syleNex.InTrackChannel* SharedChannelGet(boost.shared_ptr* _0);
 
     [DllImport("nTrackNative", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -528,27 +528,27 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.cl* ConfigListBegin(std.cj* _0, std.cl* _1);
+    public static extern unsafe std.ConfigListIterator* ConfigListBegin(std.ConfigList* _0, std.ConfigListIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.cl* ConfigListEnd(std.cj* _0, std.cl* _1);
+    public static extern unsafe std.ConfigListIterator* ConfigListEnd(std.ConfigList* _0, std.ConfigListIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void ConfigListAdd(std.cj* _0, SpeakerConfiguration* _1);
+    public static extern unsafe void ConfigListAdd(std.ConfigList* _0, SpeakerConfiguration* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.cm* ConstructTypePtr(std.cm* _0, cn* _1);
+    public static extern unsafe std.SpeakerSetPtr* ConstructTypePtr(std.SpeakerSetPtr* _0, SpeakerSet* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyTypePtr(std.cm* _0);
+    public static extern unsafe void DestroyTypePtr(std.SpeakerSetPtr* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe cn* TypePtrGet(std.cm* _0);
+    public static extern unsafe SpeakerSet* TypePtrGet(std.SpeakerSetPtr* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -569,24 +569,24 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe SpeakerConfiguration* ConfigIteratorValue(std.cp* _0);
+    public static extern unsafe SpeakerConfiguration* ConfigIteratorValue(std.ConfigIterator* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.cp* ConfigIteratorNext(std.cp* _0);
+    public static extern unsafe std.ConfigIterator* ConfigIteratorNext(std.ConfigIterator* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool ConfigIteratorsDiffer(std.cp* _0, std.cp* _1);
+    public static extern unsafe bool ConfigIteratorsDiffer(std.ConfigIterator* _0, std.ConfigIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bu* TempoIteratorAdvance(std.bu* _0, std.bu* _1, int _2);
+    public static extern unsafe std.TempoIterator* TempoIteratorAdvance(std.TempoIterator* _0, std.TempoIterator* _1, int _2);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bu* TempoIteratorRetreat(std.bu* _0, std.bu* _1, int _2);
+    public static extern unsafe std.TempoIterator* TempoIteratorRetreat(std.TempoIterator* _0, std.TempoIterator* _1, int _2);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -620,17 +620,17 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bu* TempoListBegin(std.bt* _0, std.bu* _1);
+    public static extern unsafe std.TempoIterator* TempoListBegin(std.TempoList* _0, std.TempoIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool TempoIteratorsEqual(std.bv* _0, std.bv* _1);
+    public static extern unsafe bool TempoIteratorsEqual(std.TempoConstIterator* _0, std.TempoConstIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool TempoIteratorsDiffer(std.bv* _0, std.bv* _1);
+    public static extern unsafe bool TempoIteratorsDiffer(std.TempoConstIterator* _0, std.TempoConstIterator* _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -643,12 +643,12 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bu* TempoListEnd(std.bt* _0, std.bu* _1);
+    public static extern unsafe std.TempoIterator* TempoListEnd(std.TempoList* _0, std.TempoIterator* _1);
 
     [DllImport("nTrackNative")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe TempoChange* TempoIteratorValue(std.bu* _0);
+    public static extern unsafe TempoChange* TempoIteratorValue(std.TempoIterator* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -739,11 +739,11 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe SurroundType* ConstructSurroundType(SurroundType* _0, NativeBlock28* _1, cn* _2);
+    public static extern unsafe SurroundType* ConstructSurroundType(SurroundType* _0, NativeBlock28* _1, SpeakerSet* _2);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe cn* SurroundTypeSpeakers(SurroundType* _0);
+    public static extern unsafe SpeakerSet* SurroundTypeSpeakers(SurroundType* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -759,32 +759,32 @@ internal partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroySpeakerSet(cn* _0);
+    public static extern unsafe void DestroySpeakerSet(SpeakerSet* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroySpeakerItem(ct* _0);
+    public static extern unsafe void DestroySpeakerItem(SpeakerItem* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void ReleaseSpeakerItem(ct* _0);
+    public static extern unsafe void ReleaseSpeakerItem(SpeakerItem* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    public static extern unsafe bool SpeakerItemIsEmpty(ct* _0);
+    public static extern unsafe bool SpeakerItemIsEmpty(SpeakerItem* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe SurroundSpeaker* SpeakerItemGet(ct* _0);
+    public static extern unsafe SurroundSpeaker* SpeakerItemGet(SpeakerItem* _0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* DeleteSpeakerSet(cn* _0, uint _1);
+    public static extern unsafe void* DeleteSpeakerSet(SpeakerSet* _0, uint _1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* DeleteSpeakerItem(ct* _0, uint _1);
+    public static extern unsafe void* DeleteSpeakerItem(SpeakerItem* _0, uint _1);
 
     [DllImport("nTrackNative", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, PreserveSig = true, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1350,36 +1350,36 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void FreePromptWindowHandle(az* handle)
+    internal static unsafe void FreePromptWindowHandle(PromptWindowHandle* handle)
     {
-        az* ptr = handle;
+        PromptWindowHandle* ptr = handle;
         IntPtr intPtr = new IntPtr(*(int*)ptr);
         GCHandle gCHandle = (GCHandle)intPtr;
         gCHandle.Free();
         *(int*)ptr = 0;
     }
 
-    internal static unsafe HwndSource GetPromptWindowSource(az* handle)
+    internal static unsafe HwndSource GetPromptWindowSource(PromptWindowHandle* handle)
     {
-        az* ptr = handle;
+        PromptWindowHandle* ptr = handle;
         IntPtr intPtr = new IntPtr(*(int*)ptr);
         GCHandle gCHandle = (GCHandle)intPtr;
         return (HwndSource)gCHandle.Target;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void FreePromptDelegateHandle(ba* handle)
+    internal static unsafe void FreePromptDelegateHandle(DelegateTargetHandle* handle)
     {
-        ba* ptr = handle;
+        DelegateTargetHandle* ptr = handle;
         IntPtr intPtr = new IntPtr(*(int*)ptr);
         GCHandle gCHandle = (GCHandle)intPtr;
         gCHandle.Free();
         *(int*)ptr = 0;
     }
 
-    internal static unsafe DelegateTarget GetPromptDelegateTarget(ba* handle)
+    internal static unsafe DelegateTarget GetPromptDelegateTarget(DelegateTargetHandle* handle)
     {
-        ba* ptr = handle;
+        DelegateTargetHandle* ptr = handle;
         IntPtr intPtr = new IntPtr(*(int*)ptr);
         GCHandle gCHandle = (GCHandle)intPtr;
         return (DelegateTarget)gCHandle.Target;
@@ -1387,7 +1387,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyContainer(std.be* container)
     {
-        DestroyTree((std.bh*)container);
+        DestroyTree((std.Tree*)container);
     }
 
     /// <summary>
@@ -1406,24 +1406,24 @@ internal partial class Module1
 
     internal static unsafe void DestroyContainer(std.bf* container)
     {
-        DestroyList((std.bj*)container);
+        DestroyList((std.List*)container);
     }
 
     internal static unsafe void DestroyContainer(std.bi* container)
     {
-        DestroyList((std.bj*)container);
+        DestroyList((std.List*)container);
     }
 
     internal static unsafe void DestroyContainer(std.bg* container)
     {
-        DestroyList((std.bj*)container);
+        DestroyList((std.List*)container);
     }
 
     /// <summary>
     /// The shared count lives at +4, after the stored pointer, and releasing it drops this owner's
     /// reference.
     /// </summary>
-    internal static unsafe void DestroySharedPtr(boost.cd* sharedPtr)
+    internal static unsafe void DestroySharedPtr(boost.shared_ptr* sharedPtr)
     {
         ReleaseSharedCount((boost.detail.shared_count*)((byte*)sharedPtr + 4L));
     }
@@ -1438,19 +1438,19 @@ internal partial class Module1
         // The first int of the current tempo change selects which fields are copied. Any value
         // other than 0 or 1 copies nothing, but the ticks and the derived value below are still
         // recomputed.
-        int changeType = *(int*)TempoIteratorValue((std.bu*)measure_status);
+        int changeType = *(int*)TempoIteratorValue((std.TempoIterator*)measure_status);
         switch (changeType)
         {
         // Kind 0 copies the int at +16 of the change into +16 of the status. The last step divides
         // by this field.
         case 0:
-            *(int*)((byte*)measure_status + 16L) = *(int*)((byte*)TempoIteratorValue((std.bu*)measure_status) + 16L);
+            *(int*)((byte*)measure_status + 16L) = *(int*)((byte*)TempoIteratorValue((std.TempoIterator*)measure_status) + 16L);
             break;
 
         // Kind 1 copies the two ints at +24 and +28 of the change into +8 and +12 of the status.
         case 1:
-            *(int*)((byte*)measure_status + 8L) = *(int*)((byte*)TempoIteratorValue((std.bu*)measure_status) + 24L);
-            *(int*)((byte*)measure_status + 12L) = *(int*)((byte*)TempoIteratorValue((std.bu*)measure_status) + 28L);
+            *(int*)((byte*)measure_status + 8L) = *(int*)((byte*)TempoIteratorValue((std.TempoIterator*)measure_status) + 24L);
+            *(int*)((byte*)measure_status + 12L) = *(int*)((byte*)TempoIteratorValue((std.TempoIterator*)measure_status) + 28L);
             break;
         }
         // Ticks per quarter comes from a global and is clamped to at least 1. A zero or negative

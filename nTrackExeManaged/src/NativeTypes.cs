@@ -5,28 +5,28 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-	internal struct ay { }
-	internal struct bb { }
-	internal struct bc { }
-	internal struct bd { }
+	internal struct Container { }
+	internal struct CloserPtr { }
+	internal struct Block16Iterator { }
+	internal struct StringIterator { }
 	internal struct be { }
 	internal struct bf { }
 	internal struct bg { }
-	internal struct bh { }
+	internal struct Tree { }
 	internal struct bi { }
-	internal struct bj { }
-	internal struct bt { }
+	internal struct List { }
+	internal struct TempoList { }
 
 	/// <summary>
 	/// Iterator into the tempo list: the index of a tempo change.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct bu
+	internal struct TempoIterator
 	{
 		public int index;
 	}
 
-	internal struct bv { }
+	internal struct TempoConstIterator { }
 	internal struct ce { }
 
 	internal struct ck
@@ -35,18 +35,18 @@ namespace std
 		internal struct const_iterator { }
 	}
 
-	internal struct cj { }
-	internal struct cl { }
-	internal struct cm { }
+	internal struct ConfigList { }
+	internal struct ConfigListIterator { }
+	internal struct SpeakerSetPtr { }
 	internal struct co { }
-	internal struct cp { }
+	internal struct ConfigIterator { }
 	internal struct cq { }
 	internal struct exception { }
 }
 
 namespace boost
 {
-	internal struct cd { }
+	internal struct shared_ptr { }
 
 	namespace detail
 	{
@@ -105,14 +105,14 @@ namespace nTrack
 }
 
 internal struct cf { }
-internal struct cn { }
-internal struct ct { }
+internal struct SpeakerSet { }
+internal struct SpeakerItem { }
 
 /// <summary>
 /// GCHandle slot of the empty-project prompt's window.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct az
+internal struct PromptWindowHandle
 {
 	public int handle;
 }
@@ -121,7 +121,7 @@ internal struct az
 /// GCHandle slot of the empty-project prompt's DelegateTarget.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ba
+internal struct DelegateTargetHandle
 {
 	public int handle;
 }
@@ -149,7 +149,7 @@ internal struct EmptyProjectCloser { }
 internal struct EmptyProjectPromptImpl
 {
 	[FieldOffset(4)] public syleNex.UI.WpfWindowHandle window;
-	[FieldOffset(12)] public ba delegateTarget;
+	[FieldOffset(12)] public DelegateTargetHandle delegateTarget;
 	[FieldOffset(16)] public ModalLoopKillerHandle controlModalLoopKillerHandle;
 }
 

@@ -72,7 +72,7 @@ public unsafe class ModuleTests
     {
         std.bf* list = StandIn.CreateList(3);
         std.be* tree = StandIn.CreateTree(5);
-        boost.cd* sharedPtr = StandIn.CreateSharedPtr(2);
+        boost.shared_ptr* sharedPtr = StandIn.CreateSharedPtr(2);
         Assert.Equal(3, StandIn.ListSize(list));
         Assert.Equal(5, StandIn.TreeSize(tree));
 

@@ -56,10 +56,10 @@ static unsafe class StandIn
     public static extern int TreeSize(std.be* tree);
 
     [DllImport("nTrackNative", EntryPoint = "StandInCreateSharedPtr")]
-    public static extern boost.cd* CreateSharedPtr(int owners);
+    public static extern boost.shared_ptr* CreateSharedPtr(int owners);
 
     [DllImport("nTrackNative", EntryPoint = "StandInSharedPtrOwners")]
-    public static extern int SharedPtrOwners(boost.cd* sharedPtr);
+    public static extern int SharedPtrOwners(boost.shared_ptr* sharedPtr);
 
     [DllImport("nTrackNative", EntryPoint = "StandInCreateSurroundType")]
     public static extern SurroundType* CreateSurroundType(string name);
