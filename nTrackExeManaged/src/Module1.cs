@@ -842,7 +842,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int KeepAliveCallback(void* cookie)
     {
-        GC.KeepAlive((object)int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -1182,9 +1182,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_m()
     {
-        bool condition = true;
         int result = 0;
-        if (AcquireLockRef() == condition)
+        if (AcquireLockRef())
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
             __onexitbegin_m = (void**)_encode_pointer(memory.ToPointer());
@@ -1202,8 +1201,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_app_domain()
     {
-        bool condition = true;
-        if (AcquireLockRef() == condition)
+        if (AcquireLockRef())
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
             __onexitbegin_app_domain = (void**)_encode_pointer(memory.ToPointer());
@@ -1252,17 +1250,14 @@ internal partial class Module1
         GCHandle gCHandle = (GCHandle)intPtr;
         if (null != gCHandle.Target)
         {
-            syleNex.UI.WpfWindowHandle* existing = ptr;
-            DestroyWpfWindow(existing);
+            DestroyWpfWindow(ptr);
         }
         *(int*)((byte*)ptr + 4L) = (int)((uint)hParent);
         IntPtr intPtr2 = (IntPtr)((void*)hParent);
         // The window is created at position 0,0 with zero size. Its size and placement are set
         // later.
         HwndSource hwndSource = new HwndSource(0, (int)windowStyle, 0, 0, 0, "test", intPtr2);
-        IntPtr intPtr3 = new IntPtr(*(int*)ptr);
-        GCHandle gCHandle2 = (GCHandle)intPtr3;
-        gCHandle2.Target = hwndSource;
+        gCHandle.Target = hwndSource;
     }
 
     internal static unsafe void ShowWpfWindow(syleNex.UI.WpfWindowHandle* handle)
@@ -1286,13 +1281,9 @@ internal partial class Module1
         GCHandle gCHandle = (GCHandle)intPtr;
         if (gCHandle.Target != null)
         {
-            IntPtr intPtr2 = new IntPtr(*(int*)ptr);
-            GCHandle gCHandle2 = (GCHandle)intPtr2;
-            IntPtr intPtr3 = ((HwndSource)gCHandle2.Target).Handle;
-            DestroyWindow((HWND__*)intPtr3.ToPointer());
-            IntPtr intPtr4 = new IntPtr(*(int*)ptr);
-            GCHandle gCHandle3 = (GCHandle)intPtr4;
-            gCHandle3.Target = null;
+            IntPtr intPtr2 = ((HwndSource)gCHandle.Target).Handle;
+            DestroyWindow((HWND__*)intPtr2.ToPointer());
+            gCHandle.Target = null;
         }
     }
 
@@ -1323,7 +1314,7 @@ internal partial class Module1
     internal static unsafe syleNex.UI.EmptyProjectPrompt* CreateEmptyProjectPrompt(syleNex.UI.EmptyProjectConnector* connector)
     {
         emptyProjectConnector = connector;
-        EmptyProjectPromptImpl* prompt = (EmptyProjectPromptImpl*)@new(20u);
+        EmptyProjectPromptImpl* prompt = (EmptyProjectPromptImpl*)@new((uint)sizeof(EmptyProjectPromptImpl));
         bool constructed = false;
         EmptyProjectPromptImpl* result;
         try
@@ -1497,8 +1488,7 @@ internal partial class Module1
             int num = Convert.ToInt32(array[0]);
             int num2 = Convert.ToInt32(array[1]);
             int num3 = Convert.ToInt32(array[2]);
-            // 12 bytes hold the three ints.
-            MBT* ptr = (MBT*)@new(12u);
+            MBT* ptr = (MBT*)@new((uint)sizeof(MBT));
             // The flag stays false only if the constructor throws. The finally block then releases
             // the raw block, so a failed construction does not leak it.
             bool constructed = false;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace ntTest
 {
@@ -67,9 +66,9 @@ namespace ntTest
 			res = _res;
 
 			if (!res.Success())
-				addFailure(new TestResultInfo(theTest, (MethodInfo)null, res.ToString()));
+				addFailure(new TestResultInfo(theTest, null, res.ToString()));
 			else 
-				addSuccess(new TestResultInfo(theTest, (MethodInfo)null, res.ToString()));
+				addSuccess(new TestResultInfo(theTest, null, res.ToString()));
 		}
 
 		public void ResetResult()

@@ -85,12 +85,10 @@ abstract class ManagedEditor
 
             IntPtr handle = gui.Handle;
 
-            IntPtr handleParent = gui.Handle;
             // Detaching from the host window before destroying it keeps the host's window from
             // losing a child it still owns.
-            Module1.SetParent((HWND__ *) handleParent.ToPointer(), null);
+            Module1.SetParent((HWND__ *) handle.ToPointer(), null);
 
-            handle = gui.Handle;
             Module1.DestroyWindow((HWND__ *) handle.ToPointer());
 
             gui.Dispose();
