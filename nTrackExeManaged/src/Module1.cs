@@ -1485,9 +1485,9 @@ internal partial class Module1
             // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException
             // outside the int range. Both propagate to the caller, and nothing has been allocated
             // yet at that point.
-            int num = Convert.ToInt32(array[0]);
-            int num2 = Convert.ToInt32(array[1]);
-            int num3 = Convert.ToInt32(array[2]);
+            int measure = Convert.ToInt32(array[0]);
+            int beat = Convert.ToInt32(array[1]);
+            int tick = Convert.ToInt32(array[2]);
             MBT* ptr = (MBT*)@new((uint)sizeof(MBT));
             // The flag stays false only if the constructor throws. The finally block then releases
             // the raw block, so a failed construction does not leak it.
@@ -1496,7 +1496,7 @@ internal partial class Module1
             {
                 if (ptr != null)
                 {
-                    result = ConstructMbt(ptr, num, num2, num3);
+                    result = ConstructMbt(ptr, measure, beat, tick);
                     constructed = true;
                 }
                 else

@@ -112,7 +112,7 @@ public unsafe class ModuleTests
     public void InitializationIsNeededUntilTheNativeStartupRan()
     {
         Module1.@new(1);
-        bool processInitialized = Module1.processInitialized;
+        bool initialized = Module1.processInitialized;
         __enative_startup_state state = Module1.__native_startup_state;
         try
         {
@@ -127,7 +127,7 @@ public unsafe class ModuleTests
         }
         finally
         {
-            Module1.processInitialized = processInitialized;
+            Module1.processInitialized = initialized;
             Module1.__native_startup_state = state;
         }
     }
