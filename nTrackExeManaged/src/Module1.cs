@@ -1252,7 +1252,7 @@ internal partial class Module1
         {
             DestroyWpfWindow(ptr);
         }
-        *(int*)((byte*)ptr + 4L) = (int)((uint)hParent);
+        ptr->hParent = (int)hParent;
         IntPtr intPtr2 = (IntPtr)((void*)hParent);
         // The window is created at position 0,0 with zero size. Its size and placement are set
         // later.
