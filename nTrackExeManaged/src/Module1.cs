@@ -911,7 +911,8 @@ internal partial class Module1
 
     /// <summary>
     /// Runs the exit callbacks and then resets the startup flags. _cexit runs only when the native
-    /// startup was done here, and the startup state returns to uninitialized so a later load can initialize again.
+    /// startup was done here, and the startup state returns to uninitialized so a later load can
+    /// initialize again.
     /// </summary>
     internal static unsafe int NativeExitCallback(void* cookie)
     {
@@ -1160,7 +1161,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Drops one reference. FreeLockObject runs only when the depth reaches zero, so the calls must be paired
+    /// Drops one reference. The lock is freed only at depth zero, so the calls must be paired
     /// with AddLockRef.
     /// </summary>
     [DebuggerStepThrough]
